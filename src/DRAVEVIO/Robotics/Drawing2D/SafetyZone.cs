@@ -17,7 +17,9 @@ namespace DRAVEVIO.Robotics.Drawing2D
         /// <summary>Safety zone activated but not violated.</summary>
         Activated,
         /// <summary>Safety zone activated and is violated.</summary>
-        Violated
+        Violated,
+        /// <summary>Safety zone moved.</summary>
+        Moved
     }
 
     /// <summary>
