@@ -6,7 +6,6 @@ namespace TpsViewSafeMove {
    using System.Net.Sockets;
    using Microsoft.Win32;
    using System.Security.Cryptography;
-   using Mth = DRAVEVIO.Robotics.Math;
    using DRAVEVIO.Robotics.Helper;
    using DRAVEVIO.Robotics.Tps.Script;
    using DRAVEVIO.Robotics.Controllers.IOSystemDomain;

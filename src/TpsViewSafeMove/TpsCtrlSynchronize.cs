@@ -13,6 +13,7 @@ using DRAVEVIO.Robotics.Tps.Taf;
 using DRAVEVIO.Robotics.Tps.Windows.Forms;
 using DRAVEVIO.Robotics.Tps.Resources;
 using DRAVEVIO.Robotics.Helper;
+using MechanicalUnit = DRAVEVIO.Robotics.Controllers.MotionDomain.MechanicalUnit;
 
 namespace TpsViewSafeMove
 {

@@ -14,6 +14,7 @@ using DRAVEVIO.Robotics.Tps.Taf;
 using WinType = System.Drawing;
 using MenuItem = DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem;
 using PictureBox = DRAVEVIO.Robotics.Tps.Windows.Forms.PictureBox;
+using Helper = DRAVEVIO.Robotics.Helper;
 
 namespace TpsViewSafeMove
 {

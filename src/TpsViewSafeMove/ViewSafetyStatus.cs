@@ -7,11 +7,9 @@ using DRAVEVIO.Robotics.Tps.Taf;
 using DRAVEVIO.Robotics.Tps.Resources;
 using System.Drawing.Drawing2D;
 using DRAVEVIO.Robotics.Tps.Windows.Forms;
-using Dcl.ProcessIO.StandardSignals;
 using System.Text;
-using TpsControlPanelPosSafeCtrl;
 using TpsViewSafeMove;
-using DRAVEVIO.Robotics.SafeMove.ToolZoneSupervision;
+using static DRAVEVIO.Robotics.SafeMove.ToolZoneSupervision;
 
 namespace TpsViewSafeMove
 {

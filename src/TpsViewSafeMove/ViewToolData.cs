@@ -9,9 +9,6 @@ using DRAVEVIO.Robotics.Tps.Resources;
 using DRAVEVIO.Robotics.Tps.Taf;
 using DRAVEVIO.Robotics.Tps.Windows.Forms;
 using DRAVEVIO.Robotics.Controllers;
-using BaseDataCollection;
-using Dcl.Controller;
-using TpsControlPanelPosSafeCtrl;
 
 namespace TpsViewSafeMove
 {

@@ -8,6 +8,7 @@ using DRAVEVIO.Robotics.SafeMove;
 using DRAVEVIO.Robotics.Drawing2D;
 using DRAVEVIO.Robotics.Tps.Resources;
 using DRAVEVIO.Robotics.Tps.Windows.Forms;
+using Helper = DRAVEVIO.Robotics.Helper;
 
 namespace TpsViewSafeMove
 {

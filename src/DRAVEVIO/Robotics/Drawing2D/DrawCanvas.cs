@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.Tps.Resources;
 using DRAVEVIO.Robotics.Tps.Taf;
 using System.Globalization;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace DRAVEVIO.Robotics.Drawing2D
 {

@@ -1,8 +1,6 @@
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.MotionDomain;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
-using Tdr = DRAVEVIO.Robotics.Drawing3D;
-using Mth = DRAVEVIO.Robotics.Math;
 using System;
 
 namespace DRAVEVIO.Robotics.Drawing2D

@@ -15,7 +15,6 @@ namespace DRAVEVIO.Robotics.Helper
     using DRAVEVIO.Robotics.Diagnostics;
     using DRAVEVIO.Robotics.Tps.Resources;
     using DRAVEVIO.Robotics.Tps.Windows.Forms;
-    using DRAVEVIO.TPUtility;
     using System;
     using System.Collections;
     using System.Collections.ObjectModel;
