@@ -57,7 +57,7 @@ namespace DRAVEVIO.Robotics.SafeMove
                 Cycle = ReadAttributeValue(reader, "Cycle", "200");
                 PreWarning = ReadAttributeValue(reader, "PreWarning", "6");
                 WarningOnly = ReadAttributeValue(reader, "WarningOnly", "false");
-                MaxSpeed = ReadAttributeValue(reader, "WarningOnly", "250");
+                MaxSpeed = ReadAttributeValue(reader, "MaxSpeed", "250");
                 StringBuilder sb = new StringBuilder();
                 XmlReader tempreader = reader.ReadSubtree();
                 while (tempreader.Read())

@@ -450,12 +450,9 @@ namespace DRAVEVIO.Robotics.SafeMove
       {
         try
         {
-          // Only the attributes are used; any child content of the set element is passed over by
-          // Skip.
+          // Only the attributes are used.
           ValueSetID = ReadAttributeValue(reader, "ValueSetID", 0);
           OutputId = ReadAttributeValue(reader, "Output_ID", 0);
-
-          reader.Skip();
         }
         catch (Exception ex)
         {

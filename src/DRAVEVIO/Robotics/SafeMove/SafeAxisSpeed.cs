@@ -41,9 +41,6 @@ namespace DRAVEVIO.Robotics.SafeMove
             {
                 this.StopMode = base.ReadAttributeValue(reader, "Stop", "STOP1");
                 this.InputId = base.ReadAttributeValue(reader, "Input_ID", 0);
-                // Skip moves the reader past this element, which also affects the scan that the
-                // caller continues.
-                reader.Skip();
             }
             catch (Exception exception)
             {

@@ -50,9 +50,6 @@ namespace DRAVEVIO.Robotics.SafeMove
                     {
                         StandStillSet item = new StandStillSet(reader2);
                         this.StandStillSets.Add(item);
-                        // Skip moves past the set element so that its children are not scanned as
-                        // further sets.
-                        reader2.Skip();
                     }
                 }
             }
