@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+
+namespace TpsViewSafeMove.Tests
+{
+    /// <summary>
+    /// The sample robot system of the controller stand-in, copied to a temporary folder since the
+    /// view writes files into it.
+    /// </summary>
+    internal static class TestSystem
+    {
+        public static string SourceDir
+        {
+            get
+            {
+                DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (!Directory.Exists(Path.Combine(dir.FullName, "stubs", "system")))
+                {
+                    dir = dir.Parent;
+                }
+                return Path.Combine(dir.FullName, "stubs", "system");
+            }
+        }
+
+        public static string PscFile(string name)
+        {
+            return Path.Combine(SourceDir, "internal", "options", "psc", name);
+        }
+
+        /// <summary>
+        /// Copies the sample system and points the controller stand-in at the copy.
+        /// </summary>
+        public static string Use()
+        {
+            string target = Path.Combine(Path.GetTempPath(), "tpsview-" + Guid.NewGuid().ToString("N"));
+            Copy(SourceDir, target);
+            Environment.SetEnvironmentVariable("TPSVIEW_ROBOT_SYSTEM", target);
+            return target;
+        }
+
+        private static void Copy(string source, string target)
+        {
+            Directory.CreateDirectory(target);
+            foreach (string file in Directory.GetFiles(source))
+                File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
+            foreach (string dir in Directory.GetDirectories(source))
+                Copy(dir, Path.Combine(target, Path.GetFileName(dir)));
+        }
+    }
+}
