@@ -1460,6 +1460,7 @@ namespace TpsViewSafeMove
                 }
 
                 ResumeLayout();
+                return true;
             }
             catch (Exception ex)
             {
