@@ -14,6 +14,7 @@ using DRAVEVIO.Robotics.Tps.Windows.Forms;
 using DRAVEVIO.Robotics.Tps.Resources;
 using DRAVEVIO.Robotics.Helper;
 using MechanicalUnit = DRAVEVIO.Robotics.Controllers.MotionDomain.MechanicalUnit;
+using String = System.String;
 
 namespace TpsViewSafeMove
 {

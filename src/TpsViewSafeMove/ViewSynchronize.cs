@@ -2,6 +2,7 @@ using System;
 using DRAVEVIO.Robotics.Tps.Resources;
 using DRAVEVIO.Robotics.Helper;
 using DRAVEVIO.Robotics.Tps.Windows.Forms;
+using DRAVEVIO.Robotics.Tps.Taf;
 using MenuItem = DRAVEVIO.Robotics.Tps.Windows.Forms.MenuItem;
 using Label = DRAVEVIO.Robotics.Tps.Windows.Forms.TpsLabel;
 using System.Drawing;
