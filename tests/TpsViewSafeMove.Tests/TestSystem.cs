@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace TpsViewSafeMove.Tests
 {
@@ -11,15 +12,12 @@ namespace TpsViewSafeMove.Tests
     {
         public static string SourceDir
         {
-            get
-            {
-                DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-                while (!Directory.Exists(Path.Combine(dir.FullName, "stubs", "system")))
-                {
-                    dir = dir.Parent;
-                }
-                return Path.Combine(dir.FullName, "stubs", "system");
-            }
+            get { return Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "..", "stubs", "system"); }
+        }
+
+        private static string SourceFile([CallerFilePath] string path = "")
+        {
+            return path;
         }
 
         public static string PscFile(string name)
