@@ -15,6 +15,12 @@ namespace DRAVEVIO.Robotics
         public string Method { get; }
         public string ClassName { get; }
         public string Details { get; }
+
+        /// <summary>The exception's type and where it was raised, e.g. "DRAVEVIO.Robotics.InternalException Task.CallRoutine".</summary>
+        public string ExtendedErrorInformation
+        {
+            get { return string.Format("{0} {1}.{2} {3}", GetType().FullName, ClassName, Method, Details).Trim(); }
+        }
     }
 
     /// <summary>An error inside the host itself.</summary>
