@@ -130,7 +130,9 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
             {
                 e.Graphics.FillRectangle(back, bar);
             }
-            TextRenderer.DrawText(e.Graphics, Text, TpsFont.Font12b, bar, Color.White,
+            // Dark text on a light bar (the views set white or yellow), white text on a dark one.
+            Color fore = _titleBarColor.R * 299 + _titleBarColor.G * 587 + _titleBarColor.B * 114 > 150000 ? Color.Black : Color.White;
+            TextRenderer.DrawText(e.Graphics, Text, TpsFont.Font12b, bar, fore,
                 TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
         }
 
