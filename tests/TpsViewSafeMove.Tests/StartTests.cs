@@ -50,6 +50,8 @@ namespace TpsViewSafeMove.Tests
                 Assert.True(tabs.Visible);
                 Assert.Equal(2, tabs.TabPages.Count);
                 Assert.Equal("PSC 2", tabs.TabPages[1].Text);
+                Assert.Equal(0, tabs.SelectedIndex);
+                Assert.True(StartedView.Field<Button>(started.View, "btnSignals").Enabled);
             }
         }
 

@@ -450,6 +450,9 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
                 if (Base.Contains(page))
                     Base.Remove(page);
                 Base.Add(page);
+                // The first page added is the selected one.
+                if (_owner.SelectedIndex < 0)
+                    _owner.SelectedIndex = 0;
             }
 
             public IEnumerator GetEnumerator()
