@@ -153,6 +153,10 @@ namespace TpsViewSafeMove
 					mnuNextRange.Enabled = false;
 				}
 				_iSelectedAxisRange = 0;
+                // Registers the controller-state handler once at construction, before any signal
+                // is taken: InitViolationSignal and InitActivationSignal subscribe their own
+                // signals. Deactivate must remove them again.
+                this.Activate();
 				if(rangeType == RangeType.SAR)
 				{
 					// Details is disabled when the section exists but has no value sets, since the
@@ -182,9 +186,6 @@ namespace TpsViewSafeMove
                 mnuTrackingActive.Checked = _bTrackingActive;
                 mnuTrackingMarker.Checked = true;
                 _tpsAxesRangeBars.ShowTrackingBars = true;
-                // Registers the signal and controller-state handlers once at construction.
-                // Deactivate must remove them again.
-                this.Activate();
 
 				ShowAxisRange();
 			}
