@@ -167,6 +167,22 @@ namespace DRAVEVIO.Robotics.Tps.Windows.Forms
             get { return TextAlign; }
             set { TextAlign = value; }
         }
+
+        /// <summary>
+        /// Draws the text cut off at the label's edges, as the pendant does; Mono's Label leaves
+        /// out a line that is taller than the label.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            int align = (int)TextAlign;
+            using (StringFormat format = new StringFormat())
+            using (SolidBrush brush = new SolidBrush(Enabled ? ForeColor : SystemColors.GrayText))
+            {
+                format.Alignment = (align & 0x444) != 0 ? StringAlignment.Far : (align & 0x222) != 0 ? StringAlignment.Center : StringAlignment.Near;
+                format.LineAlignment = (align & 0x700) != 0 ? StringAlignment.Far : (align & 0x070) != 0 ? StringAlignment.Center : StringAlignment.Near;
+                e.Graphics.DrawString(Text, Font, brush, ClientRectangle, format);
+            }
+        }
     }
 
     /// <summary>A button; with States, SelectedStateIndex picks the image it shows.</summary>
