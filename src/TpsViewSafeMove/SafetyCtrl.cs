@@ -2363,6 +2363,9 @@ namespace TpsViewSafeMove
 			try
 			{
 				UpdateSafetyActivation();
+				// The activation input decides whether a safe zone counts, so its change is a
+				// status change too.
+				OnSafetyStatusChanged(e);
 			}
 			catch (Exception ex)
 			{

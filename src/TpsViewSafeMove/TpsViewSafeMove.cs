@@ -679,7 +679,7 @@ namespace TpsViewSafeMove
         {
             try
             {
-                _frmZoneViewer.Closed -= new EventHandler(_frmStatusView_Closed);
+                _frmZoneViewer.Closed -= new EventHandler(_frmZoneViewer_Closed);
                 _frmZoneViewer.Dispose();
                 _frmZoneViewer = null;
             }
@@ -1353,7 +1353,7 @@ namespace TpsViewSafeMove
 
                 if (_frmZoneViewer != null)
                 {
-                    _frmZoneViewer.Closed -= new EventHandler(_frmStatusView_Closed);
+                    _frmZoneViewer.Closed -= new EventHandler(_frmZoneViewer_Closed);
                     _frmZoneViewer.Dispose();
                 }
                 _frmZoneViewer = null;

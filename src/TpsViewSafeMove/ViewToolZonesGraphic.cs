@@ -2344,13 +2344,8 @@ namespace TpsViewSafeMove
         this.timActivateTimer.Enabled = false;
         if(this._safetyCtrl != null)
         {
-          // These two events are unsubscribed only for STZ, although Activate subscribes them for
-          // both zone types.
-          if(this._zoneType == ZoneType.STZ)
-          {
-            this._safetyCtrl.SafetyViolationChanged -= new EventHandler(this._safetyCtrl_ZoneViolationChanged);
-            this._safetyCtrl.SafetyStatusChanged    -= new EventHandler(this._safetyCtrl_ZoneViolationChanged);
-          }
+          this._safetyCtrl.SafetyViolationChanged -= new EventHandler(this._safetyCtrl_ZoneViolationChanged);
+          this._safetyCtrl.SafetyStatusChanged    -= new EventHandler(this._safetyCtrl_ZoneViolationChanged);
           this._safetyCtrl.ToolActivationChanged  -=  new EventHandler(this._safetyCtrl_ToolActivationChanged);
 
           if(this._safetyCtrl.Controller != null)

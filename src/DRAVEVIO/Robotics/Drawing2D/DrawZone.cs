@@ -136,7 +136,8 @@ namespace DRAVEVIO.Robotics.Drawing2D
             {
                 _pen.Color = Color.Black;
                 base.Draw(g);
-                if (Visible && TextVisible && _vtxWorldPoints.Count > 0)
+                // In the side views the text goes only with a zone that the depth cut leaves.
+                if (Visible && TextVisible && _vtxWorldPoints.Count > 0 && (Transform.Plane == DrawingPlane.XY || PolygonVisible))
                 {
                     Vector centre = new Vector((ZoneArea.XMin.Value + ZoneArea.XMax.Value) / 2,
                         (ZoneArea.YMin.Value + ZoneArea.YMax.Value) / 2, _vtxWorldPoints[0].Z);
