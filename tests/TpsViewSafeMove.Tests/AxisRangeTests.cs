@@ -76,7 +76,7 @@ namespace TpsViewSafeMove.Tests
                 Assert.True(File.Exists(saved));
             }
 
-            using (StartedView next = new StartedView(dir => File.Copy(saved, Path.Combine(dir, "HOME", "SafetyVisu", "psc_axisranges_1.xml"))))
+            using (StartedView next = new StartedView(dir => TestSystem.PutSaved(dir, saved)))
             {
                 TpsCtrlAxisRangeCtrl j1 = Bars(Open(next, "btnSAR_Click"))[0];
                 Assert.Equal(-35.0, j1.TrackingMinValue);

@@ -36,6 +36,16 @@ namespace TpsViewSafeMove.Tests
             return target;
         }
 
+        /// <summary>
+        /// Puts a file that the view saved into the view's folder HOME/SafetyVisu of system.
+        /// </summary>
+        public static void PutSaved(string system, string file)
+        {
+            string dir = Path.Combine(system, "HOME", "SafetyVisu");
+            Directory.CreateDirectory(dir);
+            File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+        }
+
         private static void Copy(string source, string target)
         {
             Directory.CreateDirectory(target);

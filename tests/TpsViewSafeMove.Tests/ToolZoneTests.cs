@@ -120,7 +120,7 @@ namespace TpsViewSafeMove.Tests
                 AlphaPad.AutoEnter = null;
             }
 
-            using (StartedView started = new StartedView(dir => File.Copy(saved, Path.Combine(dir, "HOME", "SafetyVisu", "psc_zones_1.xml"))))
+            using (StartedView started = new StartedView(dir => TestSystem.PutSaved(dir, saved)))
             {
                 ViewToolZoneData data = OpenDetails(started);
                 StartedView.Field<MenuItem>(data, "mnuNextZone").PerformClick();
