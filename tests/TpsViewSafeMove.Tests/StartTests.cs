@@ -17,7 +17,8 @@ namespace TpsViewSafeMove.Tests
             {
                 TpsViewSafeMove view = started.View;
                 Assert.Equal("Safety Controller View", started.Window.Text);
-                Assert.Equal(GRM.GetString("TXT_MAIN_BTN_STATUS"), StartedView.Field<TpsLabel>(view, "lblSafetyStatus").Text);
+                Assert.Equal("Safety status", GRM.GetString("TXT_MAIN_BTN_STATUS"));
+                Assert.Equal("Safety status", StartedView.Field<TpsLabel>(view, "lblSafetyStatus").Text);
                 Assert.Equal("PSC 1", StartedView.Field<TpsLabel>(view, "lblSingleCtrlName").Text);
 
                 SafetyCtrlKernel kernel = StartedView.Field<SafetyCtrlKernel>(view, "_pscSafetyCtrlKernel");
