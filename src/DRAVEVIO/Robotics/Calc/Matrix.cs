@@ -481,24 +481,24 @@ namespace DRAVEVIO.Robotics.Calc
             tMatrix[0, 0] = 1;
             tMatrix[0, 1] = 0;
             tMatrix[0, 2] = 0;
-            tMatrix[0, 3] = 0;
+            tMatrix[0, 3] = xt;
 
             //The second row
             tMatrix[1, 0] = 0;
             tMatrix[1, 1] = 1;
             tMatrix[1, 2] = 0;
-            tMatrix[1, 3] = 0;
+            tMatrix[1, 3] = yt;
 
             //The third row
             tMatrix[2, 0] = 0;
             tMatrix[2, 1] = 0;
             tMatrix[2, 2] = 1;
-            tMatrix[2, 3] = 0;
+            tMatrix[2, 3] = zt;
 
             //The fourth row
-            tMatrix[3, 0] = xt;
-            tMatrix[3, 1] = yt;
-            tMatrix[3, 2] = zt;
+            tMatrix[3, 0] = 0;
+            tMatrix[3, 1] = 0;
+            tMatrix[3, 2] = 0;
             tMatrix[3, 3] = 1;
 
             this = Matrix.Multiply(this, tMatrix);
