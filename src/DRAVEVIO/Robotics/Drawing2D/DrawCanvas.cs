@@ -485,6 +485,8 @@ namespace DRAVEVIO.Robotics.Drawing2D
         {
             try
             {
+                if (_pen != null) _pen.Dispose();
+                if (_brush != null) _brush.Dispose();
                 _pen = Environment.OSVersion.Platform == System.PlatformID.WinCE ? new Pen(Color.DarkSlateGray) : new Pen(Color.DarkGray);
                 _brush = Environment.OSVersion.Platform == System.PlatformID.WinCE ? new SolidBrush(Color.DarkSlateGray) : new SolidBrush(Color.DarkGray);
                 _pen.DashStyle = DashStyle.Dash;
@@ -545,6 +547,8 @@ namespace DRAVEVIO.Robotics.Drawing2D
         {
             try
             {
+                if (_pen != null) _pen.Dispose();
+                if (_brush != null) _brush.Dispose();
                 _pen = Environment.OSVersion.Platform == System.PlatformID.WinCE ? new Pen(Color.DarkSlateGray) : new Pen(Color.DarkGray);
                 _brush = Environment.OSVersion.Platform == System.PlatformID.WinCE ? new SolidBrush(Color.DarkSlateGray) : new SolidBrush(Color.DarkGray);
                 _pen.DashStyle = DashStyle.Dash;
