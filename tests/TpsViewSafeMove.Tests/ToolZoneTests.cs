@@ -99,6 +99,24 @@ namespace TpsViewSafeMove.Tests
         }
 
         [Fact]
+        public void XyViewTurnedBy90DegreesKeepsTheAreaCentred()
+        {
+            using (StartedView started = new StartedView())
+            {
+                ViewToolZonesGraphic view = OpenZones(started, "btnSTZ_Click");
+                StartedView.Field<MenuItem>(view, "mnuViewXY").PerformClick();
+                StartedView.Field<MenuItem>(view, "mnuViewXYrotation").PerformClick();
+                StartedView.Field<RadioButton>(view, "radViewXYRot_90deg").Checked = true;
+
+                AreaLimitData area = Transform.AreaLimits;
+                System.Drawing.Point centre = Transform.GetScreenPoint(new DRAVEVIO.Robotics.Calc.Vector(
+                    (area.Min.X + area.Max.X) / 2, (area.Min.Y + area.Max.Y) / 2, 0));
+                Assert.InRange(centre.X, Transform.ScreenSize.Width / 2 - 1, Transform.ScreenSize.Width / 2 + 1);
+                Assert.InRange(centre.Y, Transform.ScreenSize.Height / 2 - 1, Transform.ScreenSize.Height / 2 + 1);
+            }
+        }
+
+        [Fact]
         public void EditedZoneNameIsSavedOnBackAndReadByTheNextStart()
         {
             string saved;

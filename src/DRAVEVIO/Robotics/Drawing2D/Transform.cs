@@ -286,11 +286,12 @@ namespace DRAVEVIO.Robotics.Drawing2D
 						{
 							case 90:
 								// The 0.8 factor leaves a 20 % margin. Each offset centres the
-								// area: it is the minimum, less half the visible width in mm that
+								// area: it is the lower edge, less half the visible width in mm that
 								// is left over. With 640 px, 1000 mm and a factor of 0.312, about
-								// 2051 mm are visible, so the offset is Min minus about 525.
+								// 2051 mm are visible, so the offset is the lower edge minus about 525.
+								// At 90 the screen X is the negated Y, so its lower edge is -Max.Y.
 								ZoomAllScaleFactor = 0.8 * Math.Min(ScreenSize.Width / size.Y, ScreenSize.Height / size.X);
-								_pntZoomAllScreenOffset.X = AreaLimits.Min.Y - (((double)ScreenSize.Width / ZoomAllScaleFactor) - size.Y) / 2;
+								_pntZoomAllScreenOffset.X = -AreaLimits.Max.Y - (((double)ScreenSize.Width / ZoomAllScaleFactor) - size.Y) / 2;
 								_pntZoomAllScreenOffset.Y = AreaLimits.Min.X - (((double)ScreenSize.Height / ZoomAllScaleFactor) - size.X) / 2;
 								break;
 							case 180:
