@@ -2814,23 +2814,24 @@ namespace DRAVEVIO.Robotics.Helper
                         }
 
                         listRd = t.SearchRapidSymbol(srp, dataType, regex);
+                        string localRegex = regex;
 
                         // If the server-side search with the regex finds nothing, the search is
                         // repeated without it, and the regex is applied locally below,
-                        // case-insensitively. When the regex did match on the server, it is
-                        // cleared so every returned symbol is accepted as is.
+                        // case-insensitively. When the regex did match on the server, the local
+                        // filter is cleared so every returned symbol is accepted as is.
                         if ((listRd.Length == 0) && !String.IsNullOrEmpty(regex))
                         {
                             listRd = t.SearchRapidSymbol(srp, dataType, String.Empty);
                         }
                         else
                         {
-                            // The cleared regex also carries into the second InTask pass, so that
-                            // pass searches without a pattern.
-                            regex = String.Empty;
+                            // Only this pass drops the local filter. The second InTask pass
+                            // still searches with the pattern.
+                            localRegex = String.Empty;
                         }
 
-                        System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(regex, RegexOptions.IgnoreCase);
+                        System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(localRegex, RegexOptions.IgnoreCase);
                         for (int i = 0; i < listRd.Length; i++)
                         {
                             if (null != listRd[i])
@@ -2878,13 +2879,13 @@ namespace DRAVEVIO.Robotics.Helper
                                         case SymbolTypes.Trap:
                                         case SymbolTypes.Procedure:
                                             // It might inject the module prefix in the routine name.
-                                            if (string.IsNullOrEmpty(regex) || r.IsMatch(vp.RoutineName))
+                                            if (string.IsNullOrEmpty(localRegex) || r.IsMatch(vp.RoutineName))
                                             {
                                                 dataPath.Add(vp);
                                             }
                                             break;
                                         default:
-                                            if (string.IsNullOrEmpty(regex) || r.IsMatch(vp.VariableName))
+                                            if (string.IsNullOrEmpty(localRegex) || r.IsMatch(vp.VariableName))
                                             {
                                                 dataPath.Add(vp);
                                             }
