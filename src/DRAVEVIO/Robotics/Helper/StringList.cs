@@ -594,9 +594,10 @@ namespace DRAVEVIO.Robotics.Helper
         {
             try
             {
-                // Items are copied one by one through the source's indexer; if the source is this
-                // same list, the count grows during the loop.
-                for (int i = 0; i < value.Count; i++)
+                // Items are copied one by one through the source's indexer; the count is read
+                // once, so the source may be this same list.
+                int count = value.Count;
+                for (int i = 0; i < count; i++)
                 {
                     _strList.Add(value[i]);
                 }
