@@ -28,9 +28,9 @@ namespace DRAVEVIO.Robotics.SafeMove
                 this.JointID = ReadAttributeValue(reader, "JointID", 0);
                 this.LowerLimit = ReadAttributeValue(reader, "LowerLimit", 0.0);
                 this.UpperLimit = ReadAttributeValue(reader, "UpperLimit", 0.0);
-                // The XML attribute AllowInside fills Invert, so a true value makes this range the
+                // The XML attribute Invert fills Invert, so a true value makes this range the
                 // only unsafe region.
-                this.Invert = ReadAttributeValue(reader, "AllowInside", false);
+                this.Invert = ReadAttributeValue(reader, "Invert", false);
             }
             catch (Exception ex)
             {
