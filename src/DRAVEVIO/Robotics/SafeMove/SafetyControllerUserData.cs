@@ -129,7 +129,7 @@ namespace DRAVEVIO.Robotics.SafeMove
                     throw new FileNotFoundException(string.Format(GRM.GetString("TXT_CONFIG_ERR_NO_FILE"), Path.GetFileName(pscFileName)));
                 }
 
-                using (FileStream fs = new FileStream(pscFileName, FileMode.Open))
+                using (FileStream fs = new FileStream(pscFileName, FileMode.Open, FileAccess.Read))
                 using (XmlTextReader SafeMoveUserDataReader = new XmlTextReader(fs))
                 {
                     SafeMoveUserDataReader.WhitespaceHandling = WhitespaceHandling.None;
