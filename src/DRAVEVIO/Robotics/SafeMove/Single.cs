@@ -76,21 +76,21 @@ namespace DRAVEVIO.Robotics.SafeMove
                                 Joint = new Joint(tempReader);
                                 break;
                             case "Single_Baseframe":
-                                // Attributes are read through the outer reader, which is on the
-                                // Single element, not on Single_Baseframe.
-                                _baseFrame.Trans.X = ReadAttributeValue(reader, "Pos_X", 0.0);
-                                _baseFrame.Trans.Y = ReadAttributeValue(reader, "Pos_Y", 0.0);
-                                _baseFrame.Trans.Z = ReadAttributeValue(reader, "Pos_Z", 0.0);
+                                // Attributes are read through the subtree reader, which is on the
+                                // Single_Baseframe element.
+                                _baseFrame.Trans.X = ReadAttributeValue(tempReader, "Pos_X", 0.0);
+                                _baseFrame.Trans.Y = ReadAttributeValue(tempReader, "Pos_Y", 0.0);
+                                _baseFrame.Trans.Z = ReadAttributeValue(tempReader, "Pos_Z", 0.0);
 
-                                _baseFrame.Rot.Q1 = ReadAttributeValue(reader, "Orient_U0", 0.0);
-                                _baseFrame.Rot.Q2 = ReadAttributeValue(reader, "Orient_U1", 0.0);
-                                _baseFrame.Rot.Q3 = ReadAttributeValue(reader, "Orient_U2", 0.0);
-                                _baseFrame.Rot.Q4 = ReadAttributeValue(reader, "Orient_U3", 0.0);
+                                _baseFrame.Rot.Q1 = ReadAttributeValue(tempReader, "Orient_U0", 0.0);
+                                _baseFrame.Rot.Q2 = ReadAttributeValue(tempReader, "Orient_U1", 0.0);
+                                _baseFrame.Rot.Q3 = ReadAttributeValue(tempReader, "Orient_U2", 0.0);
+                                _baseFrame.Rot.Q4 = ReadAttributeValue(tempReader, "Orient_U3", 0.0);
                                 break;
                             case "Joint_Limits":
-                                // This subtree is taken from the outer reader, which is not on the
+                                // This subtree is taken from the subtree reader, which is on the
                                 // Joint_Limits element.
-                                XmlReader jtReader = reader.ReadSubtree();
+                                XmlReader jtReader = tempReader.ReadSubtree();
                                 while (jtReader.Read())
                                 {
                                     if (jtReader.NodeType == XmlNodeType.Element
