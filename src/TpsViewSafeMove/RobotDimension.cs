@@ -27,10 +27,10 @@ namespace TpsViewSafeMove
         // Collect decisive data of robot type.
         string[] typeList = robotType.Split('_');
         // The second underscore-separated part holds the model number, so "IRB_4600_..." gives
-        // 4600; "MIA" is mapped to 140. A missing part, a part shorter than four characters or a
-        // non-numeric part throws, and the catch block then falls back to the 4000 dimensions.
+        // 4600; "MIA" is mapped to 140. A part shorter than four characters is read whole. A missing
+        // part or a non-numeric part throws, and the catch block then falls back to the 4000 dimensions.
         short typeId = typeList[1] == "MIA" ? Convert.ToInt16(140) 
-          : Convert.ToInt16(typeList[1].Substring(0, 4));
+          : Convert.ToInt16(typeList[1].Substring(0, Math.Min(4, typeList[1].Length)));
 
         // Determine robot dimensions.
 
