@@ -1273,7 +1273,7 @@ namespace TpsViewSafeMove
 				bool bEqual = true;
 
 				// An empty list counts as equal, so no warning is shown.
-				foreach (MotorCalibValue calib in MotorCalibValues)
+				foreach (MotorCalibValue calib in MotorCalibValues ?? new List<MotorCalibValue>())
 				{
 					if (!calib.ValuesEqual)
 					{
