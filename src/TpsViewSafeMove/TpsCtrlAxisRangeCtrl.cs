@@ -445,10 +445,9 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
                     }
 
                     // The move is skipped when the new value is within 0.02 of the shown one, or
-                    // when the stored value already lies outside [minimum, maximum]; note it tests
-                    // the old value, not the new one. In those cases only a change in the safety
-                    // state of the value set triggers a recolour.
-                    if (!(!_bActivated || Math.Abs(_dblValue - value) < 0.02 || _dblValue > _dblMaxValue || _dblValue < _dblMinValue))
+                    // when the new value lies outside [minimum, maximum]. In those cases only a
+                    // change in the safety state of the value set triggers a recolour.
+                    if (!(!_bActivated || Math.Abs(_dblValue - value) < 0.02 || value > _dblMaxValue || value < _dblMinValue))
                     {
                     _dblValue = value;
                     panPosition.Left = GetValuePosition(_dblValue);
@@ -661,6 +660,7 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
 
             // Silver covers every case where supervision is not live: control disabled, not
             // activated, no joint range, or value set inactive.
+            _bSafetyActive = false;
             panPositionInside.BackColor = Color.Silver;
         }
         catch (Exception exc)
@@ -768,9 +768,8 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
                 value = _dblMinValue;
             if (value > _dblMaxValue)
                 value = _dblMaxValue;
-            // Adding |min| to the value equals value - min only when the minimum is zero or
-            // negative. Example: -180..180 at 1.383 maps 0 to frame.Left + 249.
-            num = panRangeFrame.Left + Convert.ToInt32((Math.Abs(_dblMinValue) + value) * _dblScaleFactor);
+            // The offset is value - min. Example: -180..180 at 1.383 maps 0 to frame.Left + 249.
+            num = panRangeFrame.Left + Convert.ToInt32((value - _dblMinValue) * _dblScaleFactor);
         }
         catch (Exception exc)
         {

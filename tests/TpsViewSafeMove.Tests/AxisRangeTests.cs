@@ -84,6 +84,23 @@ namespace TpsViewSafeMove.Tests
             }
         }
 
+        [Fact]
+        public void BarFollowsTheAxisAgainAfterAPositionBeyondItsBounds()
+        {
+            using (StartedView started = new StartedView())
+            {
+                TpsCtrlAxisRangeCtrl j1 = Bars(Open(started, "btnSAR_Click"))[0];
+                using (Controller ctrl = new Controller())
+                {
+                    ctrl.MoveJoints("ROB_1", 181.0);
+                    WaitFor(() => j1.JointRange.Value == 181.0);
+                    StartedView.Pump();
+                    ctrl.MoveJoints("ROB_1", 10.0);
+                    WaitFor(() => StartedView.Field<TpsLabel>(j1, "lblValue").Text == "10.0");
+                }
+            }
+        }
+
         private static ViewAxisRange Open(StartedView started, string button)
         {
             StartedView.Call(started.View, button, null, EventArgs.Empty);
