@@ -246,7 +246,7 @@ namespace TpsViewSafeMove {
                         if (ar.Value > 8.999e+09) {
                             lvi.ImageIndex = -1;
                         }
-                        else if (ar.Invert ^ !_allowInside) {
+                        else if (ar.Invert ^ _allowInside) {
                             //jointrange
                             if (ar.Value < ar.LowerLimit || ar.Value > ar.UpperLimit) {
                                 lvi.ImageIndex = 0;
