@@ -1817,7 +1817,7 @@ namespace TpsViewSafeMove
             {
                 // Events are attached only when a sync check is configured. Without one, the view
                 // stays in the blocked state set by the constructor.
-                if (_safetyCtrl.Config != null)
+                if (_safetyCtrl != null && _safetyCtrl.Config != null)
                 {
                     if (_safetyCtrl != null && _safetyCtrl.Controller != null && _safetyCtrl.Config.SyncCheck != null)
                     {
@@ -1882,7 +1882,7 @@ namespace TpsViewSafeMove
                 // The timer is stopped first, so no position tick runs against a view whose
                 // handlers are being detached.
                 StopUpdateTimer();
-                if (_safetyCtrl.Config != null)
+                if (_safetyCtrl != null && _safetyCtrl.Config != null)
                 {
                     if (_safetyCtrl != null && _safetyCtrl.Controller != null && _safetyCtrl.Config.SyncCheck != null)
                     {
