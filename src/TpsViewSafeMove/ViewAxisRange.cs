@@ -691,8 +691,9 @@ namespace TpsViewSafeMove
                 //Violation, LED stuff
                 if (this._rangeType == RangeType.MAR)
                 {
-                    // For MAR, the violation LED mirrors the violation signal value directly.
-                    picLEDviolation.SelectedStateIndex = (int)_sigViolation.Value;
+                    // For MAR, the violation LED mirrors the violation signal value directly,
+                    // or shows state 2 when there is no violation signal.
+                    picLEDviolation.SelectedStateIndex = _sigViolation != null ? (int)_sigViolation.Value : 2;
                 }
                 else
                 {
@@ -771,7 +772,7 @@ namespace TpsViewSafeMove
 			try
 			{
                 // Returns until ShowAxisRange has handed a value set to the bars control. The
-                // timer tick dereferences the same property without this check.
+                // timer tick checks the same property before using it.
                 if ((this._rangeType == RangeType.SAR && _tpsAxesRangeBars.SafetyAxisRange == null)
                     || (_rangeType == RangeType.MAR && _tpsAxesRangeBars.MonitoredAxisRange == null))
                 {
@@ -1123,9 +1124,12 @@ namespace TpsViewSafeMove
 					{
                         if (this._rangeType == RangeType.SAR)
                         {
-                            _tpsAxesRangeBars.SafetyAxisRange.UpdateJointValue(this._jointLastUpdate);
+                            if (_tpsAxesRangeBars.SafetyAxisRange != null)
+                            {
+                                _tpsAxesRangeBars.SafetyAxisRange.UpdateJointValue(this._jointLastUpdate);
+                            }
                         }
-                        else
+                        else if (_tpsAxesRangeBars.MonitoredAxisRange != null)
                         {
                             _tpsAxesRangeBars.MonitoredAxisRange.UpdateJointValue(this._jointLastUpdate);
                         }
