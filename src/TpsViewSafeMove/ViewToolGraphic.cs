@@ -614,6 +614,9 @@ namespace TpsViewSafeMove
                             }
                             _frmToolDataViewer = null;
 
+                            if (_safetyCtrl != null)
+                                _safetyCtrl.ToolActivationChanged -= new EventHandler(_safetyCtrl_ToolActivationChanged);
+
                             if (_toolAreaLimits != null)
                                 _toolAreaLimits.Clear();
                             _toolAreaLimits = null;
