@@ -625,7 +625,7 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
                     // True when the allowed zone is the inner span: AllowInside true and not
                     // inverted, or AllowInside false and inverted. Then the marker is red strictly
                     // outside [min limit, max limit]; the limits themselves count as inside.
-                    if (_bRangeInverted ^ !AllowInside)
+                    if (_bRangeInverted ^ AllowInside)
                     {
                         if (_dblValue < _dblMinLimitValue || _dblValue > _dblMaxLimitValue)
                         {
@@ -676,7 +676,7 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
         {
             // The same zone rule as UpdatePositionSlider picks which panel gets the allowed
             // colour.
-            bool DisplayAllowInside = _bRangeInverted ^ !AllowInside;
+            bool DisplayAllowInside = _bRangeInverted ^ AllowInside;
             if (Enabled && _bActivated)
             {
                 panOuterRange.BackColor = DisplayAllowInside ? _colorForbiddenRange : _colorAllowedRange;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -14,10 +15,10 @@ namespace TpsViewSafeMove.Tests
     public class AxisRangeTests
     {
         [Theory]
-        [InlineData("btnSAR_Click", "SAR 2", 1, 100.0, 180.0, -180.0, 180.0, "vPSC1SAR")]
-        [InlineData("btnMAR_Click", "MAR 2", 6, -270.0, 270.0, -400.0, 400.0, "vPSC1DO4")]
+        [InlineData("btnSAR_Click", "SAR 2", 1, 100.0, 180.0, -180.0, 180.0, "vPSC1SAR", false)]
+        [InlineData("btnMAR_Click", "MAR 2", 6, -270.0, 270.0, -400.0, 400.0, "vPSC1DO4", true)]
         public void OpensFromMainViewAndShowsTheNextValueSet(string button, string rangeName, int joint,
-            double lower, double upper, double lowerBound, double upperBound, string violationSignal)
+            double lower, double upper, double lowerBound, double upperBound, string violationSignal, bool insideAllowed)
         {
             using (StartedView started = new StartedView())
             {
@@ -31,6 +32,9 @@ namespace TpsViewSafeMove.Tests
                 Assert.Equal(new[] { lower, upper, lowerBound, upperBound }, new[] {
                     StartedView.Field<double>(bar, "_dblMinLimitValue"), StartedView.Field<double>(bar, "_dblMaxLimitValue"),
                     StartedView.Field<double>(bar, "_dblMinValue"), StartedView.Field<double>(bar, "_dblMaxValue") });
+                // The set's AllowInside decides which part of the bar is drawn allowed.
+                Assert.Equal(StartedView.Field<Color>(bar, insideAllowed ? "_colorAllowedRange" : "_colorForbiddenRange"),
+                    StartedView.Field<System.Windows.Forms.Panel>(bar, "panInnerRange").BackColor);
 
                 StartedView.Field<MenuItem>(view, "mnuDetails").PerformClick();
                 System.Windows.Forms.ListView table = StartedView.Field<System.Windows.Forms.ListView>(
