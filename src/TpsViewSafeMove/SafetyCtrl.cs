@@ -625,7 +625,7 @@ namespace TpsViewSafeMove
 					return;
 				}
 
-				using (FileStream fs = new FileStream(PscMotCalFileName, FileMode.Open))
+				using (FileStream fs = new FileStream(PscMotCalFileName, FileMode.Open, FileAccess.Read))
 				{
 					using (XmlTextReader xmlReader = new XmlTextReader(fs))
 					{
@@ -883,7 +883,7 @@ namespace TpsViewSafeMove
 					return;
 				}
 				// read file
-				using (FileStream fs = new FileStream(localFile, FileMode.Open))
+				using (FileStream fs = new FileStream(localFile, FileMode.Open, FileAccess.Read))
 				{
 					using (XmlTextReader xmlReader = new XmlTextReader(fs))
 					{
@@ -1118,7 +1118,7 @@ namespace TpsViewSafeMove
 					if (File.Exists(localFile))
 					{
 						// read descriptions
-						using (FileStream fs = new FileStream(localFile, FileMode.Open))
+						using (FileStream fs = new FileStream(localFile, FileMode.Open, FileAccess.Read))
 						{
 							using (XmlTextReader xmlReader = new XmlTextReader(fs))
 							{
