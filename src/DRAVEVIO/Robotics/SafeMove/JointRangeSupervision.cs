@@ -13,41 +13,41 @@ namespace DRAVEVIO.Robotics.SafeMove
     /// </summary>
     public class JointRangeSupervision : XmlAttributeReader, IDisposable
     {
-        private string fl;
-        private List<JointRangeValueSet> fm;
-        private string fn;
+        private string _stopMode;
+        private List<JointRangeValueSet> _jointRangeValueSets;
+        private string _permanentActivated;
 
         public string StopMode
         {
             get
             {
-                return this.fl;
+                return this._stopMode;
             }
             private set
             {
-                this.fl = value;
+                this._stopMode = value;
             }
         }
         public List<JointRangeValueSet> JointRangeValueSets
         {
             get
             {
-                return this.fm;
+                return this._jointRangeValueSets;
             }
             private set
             {
-                this.fm = value;
+                this._jointRangeValueSets = value;
             }
         }
         public string PermanentActivated
         {
             get
             {
-                return this.fn;
+                return this._permanentActivated;
             }
             private set
             {
-                this.fn = value;
+                this._permanentActivated = value;
             }
         }
 
@@ -58,13 +58,13 @@ namespace DRAVEVIO.Robotics.SafeMove
                 this.JointRangeValueSets = new List<JointRangeValueSet>(8);
                 this.PermanentActivated = string.Empty;
                 this.StopMode = base.ReadAttributeValue(reader, "Stop", "STOP1");
-                XmlReader reader2 = reader.ReadSubtree();
-                while (reader2.Read())
+                XmlReader valueSetReader = reader.ReadSubtree();
+                while (valueSetReader.Read())
                 {
-                    if ((reader2.NodeType == XmlNodeType.Element) && (reader2.Name == "ValueSet"))
+                    if ((valueSetReader.NodeType == XmlNodeType.Element) && (valueSetReader.Name == "ValueSet"))
                     {
-                        JointRangeValueSet item = new JointRangeValueSet(reader2);
-                        bool flag = true;
+                        JointRangeValueSet item = new JointRangeValueSet(valueSetReader);
+                        bool addRangeToEnd = true;
                         // Insertion sort: each new set goes before the first set with a larger
                         // RangeId. Equal IDs keep their document order, so the indexer returns the
                         // earliest one.
@@ -73,11 +73,11 @@ namespace DRAVEVIO.Robotics.SafeMove
                             if (this.JointRangeValueSets[i].RangeId > item.RangeId)
                             {
                                 this.JointRangeValueSets.Insert(i, item);
-                                flag = false;
+                                addRangeToEnd = false;
                                 break;
                             }
                         }
-                        if (flag)
+                        if (addRangeToEnd)
                         {
                             this.JointRangeValueSets.Add(item);
                         }
@@ -150,9 +150,9 @@ namespace DRAVEVIO.Robotics.SafeMove
                         }
                         continue;
                     }
-                    foreach (AdvJointRange range2 in set.JointRanges)
+                    foreach (AdvJointRange range in set.JointRanges)
                     {
-                        range2.UpdateValue(jointTarget);
+                        range.UpdateValue(jointTarget);
                     }
                 }
             }
@@ -184,65 +184,65 @@ namespace DRAVEVIO.Robotics.SafeMove
 
         public class JointRangeValueSet : XmlAttributeReader, IDisposable
         {
-            private bool fo;
-            private int fp;
-            private bool fq;
-            private int fr;
-            private List<AdvJointRange> fs;
+            private bool _activated;
+            private int _rangeId;
+            private bool _allowInside;
+            private int _inputId;
+            private List<AdvJointRange> _jointRanges;
 
             public bool Activated
             {
                 get
                 {
-                    return this.fo;
+                    return this._activated;
                 }
                 set
                 {
-                    this.fo = value;
+                    this._activated = value;
                 }
             }
             public int RangeId
             {
                 get
                 {
-                    return this.fp;
+                    return this._rangeId;
                 }
                 private set
                 {
-                    this.fp = value;
+                    this._rangeId = value;
                 }
             }
             public bool AllowInside
             {
                 get
                 {
-                    return this.fq;
+                    return this._allowInside;
                 }
                 private set
                 {
-                    this.fq = value;
+                    this._allowInside = value;
                 }
             }
             public int InputId
             {
                 get
                 {
-                    return this.fr;
+                    return this._inputId;
                 }
                 private set
                 {
-                    this.fr = value;
+                    this._inputId = value;
                 }
             }
             public List<AdvJointRange> JointRanges
             {
                 get
                 {
-                    return this.fs;
+                    return this._jointRanges;
                 }
                 private set
                 {
-                    this.fs = value;
+                    this._jointRanges = value;
                 }
             }
 
@@ -261,12 +261,12 @@ namespace DRAVEVIO.Robotics.SafeMove
                     // Every set starts inactive. Activated is public, so other code switches it on
                     // later.
                     this.Activated = false;
-                    XmlReader reader2 = reader.ReadSubtree();
-                    while (reader2.Read())
+                    XmlReader rangeReader = reader.ReadSubtree();
+                    while (rangeReader.Read())
                     {
-                        if ((reader2.NodeType == XmlNodeType.Element) && (reader2.Name == "JointRange"))
+                        if ((rangeReader.NodeType == XmlNodeType.Element) && (rangeReader.Name == "JointRange"))
                         {
-                            AdvJointRange item = new AdvJointRange(reader2);
+                            AdvJointRange item = new AdvJointRange(rangeReader);
                             this.JointRanges.Add(item);
                         }
                     }

@@ -9,29 +9,29 @@ namespace DRAVEVIO.Robotics.SafeMove
     /// </summary>
     public class SafeAxisSpeed : XmlAttributeReader
     {
-        private string fx;
-        private int fy;
+        private string _stopMode;
+        private int _inputId;
 
         public string StopMode
         {
             get
             {
-                return this.fx;
+                return this._stopMode;
             }
             private set
             {
-                this.fx = value;
+                this._stopMode = value;
             }
         }
         public int InputId
         {
             get
             {
-                return this.fy;
+                return this._inputId;
             }
             private set
             {
-                this.fy = value;
+                this._inputId = value;
             }
         }
 

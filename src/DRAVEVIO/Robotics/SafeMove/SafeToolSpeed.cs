@@ -10,41 +10,41 @@ namespace DRAVEVIO.Robotics.SafeMove
     /// </summary>
     public class SafeToolSpeed : XmlAttributeReader
     {
-        private string fz;
-        private int ga;
-        private string gb;
+        private string _stopMode;
+        private int _inputId;
+        private string _maxSpeed;
 
         public string StopMode
         {
             get
             {
-                return this.fz;
+                return this._stopMode;
             }
             private set
             {
-                this.fz = value;
+                this._stopMode = value;
             }
         }
         public int InputId
         {
             get
             {
-                return this.ga;
+                return this._inputId;
             }
             private set
             {
-                this.ga = value;
+                this._inputId = value;
             }
         }
         public string MaxSpeed
         {
             get
             {
-                return this.gb;
+                return this._maxSpeed;
             }
             private set
             {
-                this.gb = value;
+                this._maxSpeed = value;
             }
         }
 

@@ -10,29 +10,29 @@ namespace DRAVEVIO.Robotics.SafeMove
     /// </summary>
     public class StandstillSupervision : XmlAttributeReader, IDisposable
     {
-        private string ft;
-        private List<StandStillSet> fu;
+        private string _stopMode;
+        private List<StandStillSet> _standStillSets;
 
         public string StopMode
         {
             get
             {
-                return this.ft;
+                return this._stopMode;
             }
             private set
             {
-                this.ft = value;
+                this._stopMode = value;
             }
         }
         public List<StandStillSet> StandStillSets
         {
             get
             {
-                return this.fu;
+                return this._standStillSets;
             }
             private set
             {
-                this.fu = value;
+                this._standStillSets = value;
             }
         }
 
@@ -43,12 +43,12 @@ namespace DRAVEVIO.Robotics.SafeMove
                 // The stop mode falls back to "STOP1" when the attribute is missing.
                 this.StopMode = base.ReadAttributeValue(reader, "Stop", "STOP1");
                 this.StandStillSets = new List<StandStillSet>(4);
-                XmlReader reader2 = reader.ReadSubtree();
-                while (reader2.Read())
+                XmlReader setReader = reader.ReadSubtree();
+                while (setReader.Read())
                 {
-                    if ((reader2.NodeType == XmlNodeType.Element) && (reader2.Name == "StandstillSet"))
+                    if ((setReader.NodeType == XmlNodeType.Element) && (setReader.Name == "StandstillSet"))
                     {
-                        StandStillSet item = new StandStillSet(reader2);
+                        StandStillSet item = new StandStillSet(setReader);
                         this.StandStillSets.Add(item);
                     }
                 }
@@ -106,29 +106,29 @@ namespace DRAVEVIO.Robotics.SafeMove
 
         public class StandStillSet : XmlAttributeReader
         {
-            private int fv;
-            private int fw;
+            private int _valueSetId;
+            private int _inputId;
 
             public int ValueSetID
             {
                 get
                 {
-                    return this.fv;
+                    return this._valueSetId;
                 }
                 private set
                 {
-                    this.fv = value;
+                    this._valueSetId = value;
                 }
             }
             public int InputId
             {
                 get
                 {
-                    return this.fw;
+                    return this._inputId;
                 }
                 private set
                 {
-                    this.fw = value;
+                    this._inputId = value;
                 }
             }
 

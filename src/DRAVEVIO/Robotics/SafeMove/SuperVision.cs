@@ -10,65 +10,65 @@ namespace DRAVEVIO.Robotics.SafeMove
     /// </summary>
     public class SuperVision : IDisposable
     {
-        private ToolZoneSupervision fg;
-        private StandstillSupervision fh;
-        private JointRangeSupervision fi;
-        private SafeAxisSpeed fj;
-        private SafeToolSpeed fk;
+        private ToolZoneSupervision _stz;
+        private StandstillSupervision _sst;
+        private JointRangeSupervision _sar;
+        private SafeAxisSpeed _sas;
+        private SafeToolSpeed _sts;
 
         public ToolZoneSupervision STZ
         {
             get
             {
-                return this.fg;
+                return this._stz;
             }
             private set
             {
-                this.fg = value;
+                this._stz = value;
             }
         }
         public StandstillSupervision SST
         {
             get
             {
-                return this.fh;
+                return this._sst;
             }
             private set
             {
-                this.fh = value;
+                this._sst = value;
             }
         }
         public JointRangeSupervision SAR
         {
             get
             {
-                return this.fi;
+                return this._sar;
             }
             private set
             {
-                this.fi = value;
+                this._sar = value;
             }
         }
         public SafeAxisSpeed SAS
         {
             get
             {
-                return this.fj;
+                return this._sas;
             }
             private set
             {
-                this.fj = value;
+                this._sas = value;
             }
         }
         public SafeToolSpeed STS
         {
             get
             {
-                return this.fk;
+                return this._sts;
             }
             private set
             {
-                this.fk = value;
+                this._sts = value;
             }
         }
 
@@ -87,8 +87,8 @@ namespace DRAVEVIO.Robotics.SafeMove
                 {
                     if (reader.NodeType == XmlNodeType.Element)
                     {
-                        string str;
-                        if (((str = reader.Name) != null) && (str == "ToolZone_Supervision"))
+                        string elementName;
+                        if (((elementName = reader.Name) != null) && (elementName == "ToolZone_Supervision"))
                         {
                             // A repeated section element is ignored, so the first occurrence wins.
                             if (this.STZ == null)
@@ -98,33 +98,33 @@ namespace DRAVEVIO.Robotics.SafeMove
                         }
                         else
                         {
-                            XmlReader readerV;
-                            if ((str != null) && (str == "Standstill_Supervision"))
+                            XmlReader speedReader;
+                            if ((elementName != null) && (elementName == "Standstill_Supervision"))
                             {
                                 if (this.SST == null)
                                 {
                                     this.SST = new StandstillSupervision(reader);
                                 }
                             }
-                            else if ((str != null) && (str == "JointRange_Supervision"))
+                            else if ((elementName != null) && (elementName == "JointRange_Supervision"))
                             {
                                 if (this.SAR == null)
                                 {
                                     this.SAR = new JointRangeSupervision(reader);
                                 }
                             }
-                            else if (((str != null) && (str == "Speed_Supervision")) && ((readerV = reader.ReadSubtree()) != null))
+                            else if (((elementName != null) && (elementName == "Speed_Supervision")) && ((speedReader = reader.ReadSubtree()) != null))
                             {
-                                while (readerV.Read())
+                                while (speedReader.Read())
                                 {
-                                    if (readerV.NodeType == XmlNodeType.Element)
+                                    if (speedReader.NodeType == XmlNodeType.Element)
                                     {
-                                        string str2;
-                                        if (((str2 = readerV.Name) != null) && (str2 == "Flange_Supervision"))
+                                        string speedElementName;
+                                        if (((speedElementName = speedReader.Name) != null) && (speedElementName == "Flange_Supervision"))
                                         {
                                             if (this.STS == null)
                                             {
-                                                // This is given the outer reader, not readerV. Both
+                                                // This is given the outer reader, not speedReader. Both
                                                 // sit on the same node, so its attributes are the
                                                 // flange element's.
                                                 this.STS = new SafeToolSpeed(reader);
@@ -133,7 +133,7 @@ namespace DRAVEVIO.Robotics.SafeMove
                                         }
                                         // As with the flange entry, only the first joint speed
                                         // element is used.
-                                        if (((str2 != null) && (str2 == "JointSpeed_Supervision")) && (this.SAS == null))
+                                        if (((speedElementName != null) && (speedElementName == "JointSpeed_Supervision")) && (this.SAS == null))
                                         {
                                             this.SAS = new SafeAxisSpeed(reader);
                                         }

@@ -12,53 +12,53 @@ namespace DRAVEVIO.Robotics.SafeMove
     /// </summary>
     public class ToolZoneSupervision : XmlAttributeReader, IDisposable
     {
-        private string gc;
-        private bool gd;
-        private List<ZoneParameter> ge;
-        private string gf;
+        private string _stopMode;
+        private bool _breakEarly;
+        private List<ZoneParameter> _zones;
+        private string _permanentActivated;
 
         public string StopMode
         {
             get
             {
-                return this.gc;
+                return this._stopMode;
             }
             private set
             {
-                this.gc = value;
+                this._stopMode = value;
             }
         }
         public bool BreakEarly
         {
             get
             {
-                return this.gd;
+                return this._breakEarly;
             }
             private set
             {
-                this.gd = value;
+                this._breakEarly = value;
             }
         }
         public List<ZoneParameter> Zones
         {
             get
             {
-                return this.ge;
+                return this._zones;
             }
             private set
             {
-                this.ge = value;
+                this._zones = value;
             }
         }
         public string PermanentActivated
         {
             get
             {
-                return this.gf;
+                return this._permanentActivated;
             }
             private set
             {
-                this.gf = value;
+                this._permanentActivated = value;
             }
         }
 
@@ -72,13 +72,13 @@ namespace DRAVEVIO.Robotics.SafeMove
                 // Only the exact text "enabled" counts as true. Any other value, or a missing
                 // attribute, gives false.
                 this.BreakEarly = base.ReadAttributeValue(reader, "BrakeEarly") == "enabled";
-                XmlReader reader2 = reader.ReadSubtree();
-                while (reader2.Read())
+                XmlReader zoneReader = reader.ReadSubtree();
+                while (zoneReader.Read())
                 {
-                    if ((reader2.NodeType == XmlNodeType.Element) && (reader2.Name == "Zone"))
+                    if ((zoneReader.NodeType == XmlNodeType.Element) && (zoneReader.Name == "Zone"))
                     {
-                        ZoneParameter item = new ZoneParameter(reader2);
-                        bool flag = true;
+                        ZoneParameter item = new ZoneParameter(zoneReader);
+                        bool addZoneToEnd = true;
                         for (int i = 0; i < this.Zones.Count; i++)
                         {
                             // Ordinal string order is used, so "10" sorts before "2". Equal IDs
@@ -86,11 +86,11 @@ namespace DRAVEVIO.Robotics.SafeMove
                             if (string.CompareOrdinal(this.Zones[i].ZoneID, item.ZoneID) > 0)
                             {
                                 this.Zones.Insert(i, item);
-                                flag = false;
+                                addZoneToEnd = false;
                                 break;
                             }
                         }
-                        if (flag)
+                        if (addZoneToEnd)
                         {
                             this.Zones.Add(item);
                         }
@@ -174,61 +174,61 @@ namespace DRAVEVIO.Robotics.SafeMove
         /// </summary>
         public class ZoneParameter : XmlAttributeReader, IDisposable
         {
-            private string gg;
-            private string gh;
-            private bool gi;
-            private int gj;
-            private bool gk;
-            private string gl;
-            private double gm;
-            private double gn;
-            private List<ZonePosition> go;
-            private ToolOrientation gp;
-            private List<JointRange> gq;
-            private bool gr;
+            private string _zoneId;
+            private string _description;
+            private bool _allowInside;
+            private int _inputId;
+            private bool _includeElbow;
+            private string _maxSpeed;
+            private double _posZLower;
+            private double _posZUpper;
+            private List<ZonePosition> _zonePositions;
+            private ToolOrientation _toolOrient;
+            private List<JointRange> _extJointRanges;
+            private bool _activated;
 
             public string ZoneID
             {
                 get
                 {
-                    return this.gg;
+                    return this._zoneId;
                 }
                 private set
                 {
-                    this.gg = value;
+                    this._zoneId = value;
                 }
             }
             public string Description
             {
                 get
                 {
-                    return this.gh;
+                    return this._description;
                 }
                 set
                 {
-                    this.gh = value;
+                    this._description = value;
                 }
             }
             public bool AllowInside
             {
                 get
                 {
-                    return this.gi;
+                    return this._allowInside;
                 }
                 private set
                 {
-                    this.gi = value;
+                    this._allowInside = value;
                 }
             }
             public int InputId
             {
                 get
                 {
-                    return this.gj;
+                    return this._inputId;
                 }
                 private set
                 {
-                    this.gj = value;
+                    this._inputId = value;
                 }
             }
             /// <summary>
@@ -245,88 +245,88 @@ namespace DRAVEVIO.Robotics.SafeMove
             {
                 get
                 {
-                    return this.gk;
+                    return this._includeElbow;
                 }
                 private set
                 {
-                    this.gk = value;
+                    this._includeElbow = value;
                 }
             }
             public string MaxSpeed
             {
                 get
                 {
-                    return this.gl;
+                    return this._maxSpeed;
                 }
                 private set
                 {
-                    this.gl = value;
+                    this._maxSpeed = value;
                 }
             }
             public double Pos_Z_lower
             {
                 get
                 {
-                    return this.gm;
+                    return this._posZLower;
                 }
                 private set
                 {
-                    this.gm = value;
+                    this._posZLower = value;
                 }
             }
             public double Pos_Z_upper
             {
                 get
                 {
-                    return this.gn;
+                    return this._posZUpper;
                 }
                 private set
                 {
-                    this.gn = value;
+                    this._posZUpper = value;
                 }
             }
             public List<ZonePosition> ZonePositions
             {
                 get
                 {
-                    return this.go;
+                    return this._zonePositions;
                 }
                 private set
                 {
-                    this.go = value;
+                    this._zonePositions = value;
                 }
             }
             public ToolOrientation ToolOrient
             {
                 get
                 {
-                    return this.gp;
+                    return this._toolOrient;
                 }
                 private set
                 {
-                    this.gp = value;
+                    this._toolOrient = value;
                 }
             }
             public List<JointRange> ExtJointRanges
             {
                 get
                 {
-                    return this.gq;
+                    return this._extJointRanges;
                 }
                 private set
                 {
-                    this.gq = value;
+                    this._extJointRanges = value;
                 }
             }
             public bool Activated
             {
                 get
                 {
-                    return this.gr;
+                    return this._activated;
                 }
                 set
                 {
-                    this.gr = value;
+                    this._activated = value;
                 }
             }
 
@@ -346,32 +346,32 @@ namespace DRAVEVIO.Robotics.SafeMove
                     this.InputId = base.ReadAttributeValue(reader, "Input_ID", 0);
                     this.IncludeElbow = base.ReadAttributeValue(reader, "IncludeElbow", false);
                     this.MaxSpeed = base.ReadAttributeValue(reader, "MaxSpeed", "0");
-                    XmlReader reader2 = reader.ReadSubtree();
-                    while (reader2.Read())
+                    XmlReader zoneReader = reader.ReadSubtree();
+                    while (zoneReader.Read())
                     {
-                        if (reader2.NodeType == XmlNodeType.Element)
+                        if (zoneReader.NodeType == XmlNodeType.Element)
                         {
-                            string str2 = reader2.Name;
-                            if (str2 != null)
+                            string elementName = zoneReader.Name;
+                            if (elementName != null)
                             {
-                                if (!(str2 == "Dimension_Z"))
+                                if (!(elementName == "Dimension_Z"))
                                 {
-                                    if (str2 == "Pos")
+                                    if (elementName == "Pos")
                                     {
-                                        ZonePosition item = new ZonePosition(reader2);
+                                        ZonePosition item = new ZonePosition(zoneReader);
                                         this.ZonePositions.Add(item);
                                     }
-                                    else if (str2 == "ToolOrient")
+                                    else if (elementName == "ToolOrient")
                                     {
                                         // Only the first ToolOrient element is kept.
                                         if (this.ToolOrient == null)
                                         {
-                                            this.ToolOrient = new ToolOrientation(reader2, string.Empty);
+                                            this.ToolOrient = new ToolOrientation(zoneReader, string.Empty);
                                         }
                                     }
-                                    else if (str2 == "Range")
+                                    else if (elementName == "Range")
                                     {
-                                        JointRange range = new JointRange(reader2);
+                                        JointRange range = new JointRange(zoneReader);
                                         this.ExtJointRanges.Add(range);
                                     }
                                 }

@@ -9,41 +9,41 @@ namespace DRAVEVIO.Robotics.SafeMove
     /// </summary>
     public class ZonePosition : XmlAttributeReader
     {
-        private int gs;
-        private double gt;
-        private double gu;
+        private int _posId;
+        private double _x;
+        private double _y;
 
         public int PosID
         {
             get
             {
-                return this.gs;
+                return this._posId;
             }
             private set
             {
-                this.gs = value;
+                this._posId = value;
             }
         }
         public double X
         {
             get
             {
-                return this.gt;
+                return this._x;
             }
             private set
             {
-                this.gt = value;
+                this._x = value;
             }
         }
         public double Y
         {
             get
             {
-                return this.gu;
+                return this._y;
             }
             private set
             {
-                this.gu = value;
+                this._y = value;
             }
         }
 
