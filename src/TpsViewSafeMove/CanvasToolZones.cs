@@ -389,10 +389,10 @@ namespace TpsViewSafeMove
         {
             try
             {
-                Frame drawBaseFrame = _safetyCtrl.GetRobtarget;
+                Frame robotFrame = _safetyCtrl.GetRobtarget;
                 FlangeSuperPose activeTool = _safetyCtrl.ActiveTool;
 
-                Vector vPosition = ((Frame)Frame.Multiply(drawBaseFrame, activeTool.ToolFrame)).Trans;
+                Vector vPosition = Frame.Multiply(robotFrame, activeTool.ToolFrame).Trans;
 
                 if (_safetyCtrl.ToolZoneViolated)
                 {
@@ -404,7 +404,7 @@ namespace TpsViewSafeMove
                     {
                         try
                         {
-                            vPosition = Frame.Multiply(drawBaseFrame, activeTool.ToolPositions[toolPoint - 11].Position);
+                            vPosition = Frame.Multiply(robotFrame, activeTool.ToolPositions[toolPoint - 11].Position);
                         }
                         catch (Exception exc)
                         {

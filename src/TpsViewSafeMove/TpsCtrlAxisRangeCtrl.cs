@@ -360,11 +360,11 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
                 // real position replaces both.
                 if (value.TrackingMax >= 8.999e+009 || value.TrackingMax <= -8.999e+009)
                 {
-                    value.TrackingMax = Convert.ToDouble(Minimum);
+                    value.TrackingMax = Minimum;
                 }
                 if (value.TrackingMin >= 8.999e+009 || value.TrackingMin <= -8.999e+009)
                 {
-                    value.TrackingMin =  Convert.ToDouble(Maximum);
+                    value.TrackingMin =  Maximum;
                 }
                 TrackingMaxValue = value.TrackingMax;
                 TrackingMinValue = value.TrackingMin;
@@ -718,12 +718,12 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
             int width = (int)Math.Round((_dblMaxLimitValue - _dblMinLimitValue) * _dblScaleFactor);
             if (width < 0)
                 width = 1;
-            int num = (int)((_dblMinLimitValue - _dblMinValue) * _dblScaleFactor);
-            if (num < 0)
-                num = 0;
-            if (num + width > panOuterRange.Width)
-                width = panOuterRange.Width - num;
-            panInnerRange.Location = new Point(num, 0);
+            int innerOffset = (int)((_dblMinLimitValue - _dblMinValue) * _dblScaleFactor);
+            if (innerOffset < 0)
+                innerOffset = 0;
+            if (innerOffset + width > panOuterRange.Width)
+                width = panOuterRange.Width - innerOffset;
+            panInnerRange.Location = new Point(innerOffset, 0);
             panInnerRange.Size = new Size(width, panOuterRange.Height);
             panPosition.Left = GetValuePosition(_dblValue);
             picTrackingMin.Left = PixelPosition(_dblTrackingMinValue) - picTrackingMin.Width / 2;
@@ -740,26 +740,26 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
     //! Return Position in slider corresponding to value
     private int GetValuePosition(double value)
     {
-        int num1;
+        int markerLeft;
         try
         {
-            int num2 = PixelPosition(value) - panPosition.Width / 2;
+            int centredLeft = PixelPosition(value) - panPosition.Width / 2;
             // The marker is centred on the value's pixel but never left of the outer bar's left
             // edge.
-            num1 = num2 < panOuterRange.Left ? panOuterRange.Left : num2;
+            markerLeft = centredLeft < panOuterRange.Left ? panOuterRange.Left : centredLeft;
         }
         catch (Exception exc)
         {
             ExceptionHandler.ReThrowException(this, "GetValuePosition", exc);
-            num1 = 0;
+            markerLeft = 0;
         }
-        return num1;
+        return markerLeft;
     }
 
     //! Calculate pixel position for given value
     private int PixelPosition(double value)
     {
-        int num;
+        int pixel;
         try
         {
             // The value is clamped first, so marks and markers never move past either end of the
@@ -769,14 +769,14 @@ public class TpsCtrlAxisRangeCtrl : TpsControl
             if (value > _dblMaxValue)
                 value = _dblMaxValue;
             // The offset is value - min. Example: -180..180 at 1.383 maps 0 to frame.Left + 249.
-            num = panRangeFrame.Left + Convert.ToInt32((value - _dblMinValue) * _dblScaleFactor);
+            pixel = panRangeFrame.Left + Convert.ToInt32((value - _dblMinValue) * _dblScaleFactor);
         }
         catch (Exception exc)
         {
             ExceptionHandler.ReThrowException(this, "PixelPosition", exc);
-            num = 0;
+            pixel = 0;
         }
-        return num;
+        return pixel;
     }
 
 

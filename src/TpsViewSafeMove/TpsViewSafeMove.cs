@@ -310,8 +310,7 @@ namespace TpsViewSafeMove
                             // characters plus a remainder of 4.
                             if (textParts[i].Length > maxLength)
                             {
-                                string newLength = string.Empty;
-                                newLength = textParts[i].Substring(0, maxLength) + " ";
+                                string firstChunk = textParts[i].Substring(0, maxLength) + " ";
                                 newText = textParts[i].Substring(maxLength, textParts[i].Length - maxLength);
 
                                 if (newText.Length < 2)
@@ -322,7 +321,7 @@ namespace TpsViewSafeMove
                                 }
                                 else
                                 {
-                                    sb.Append(newLength);
+                                    sb.Append(firstChunk);
                                 }
                             }
                             else
@@ -332,11 +331,11 @@ namespace TpsViewSafeMove
                                 if (hyphen == true 
                                 && pieces != 1)
                                 {
-                                    sb.Append(Convert.ToString(textParts[i]) + "- ");
+                                    sb.Append(textParts[i] + "- ");
                                 }
                                 else
                                 {
-                                    sb.Append(Convert.ToString(textParts[i]) + " ");
+                                    sb.Append(textParts[i] + " ");
                                 }
 
                                 newText = string.Empty;
@@ -352,19 +351,19 @@ namespace TpsViewSafeMove
                     // piece.
                     if (newText.Length > 0)
                     {
-                        string str = string.Empty;
+                        string rest = string.Empty;
                         if (newText.Length > maxLength)
                         {
                             sb.Append(newText.Substring(0, maxLength) + " ");
-                            str = newText.Substring(maxLength, newText.Length - maxLength);
-                            if (str.Length > maxLength)
+                            rest = newText.Substring(maxLength, newText.Length - maxLength);
+                            if (rest.Length > maxLength)
                             {
-                                sb.Append(str.Substring(0, maxLength) + " ");
-                                sb.Append(str.Substring(maxLength, str.Length - maxLength) + " ");
+                                sb.Append(rest.Substring(0, maxLength) + " ");
+                                sb.Append(rest.Substring(maxLength, rest.Length - maxLength) + " ");
                             }
                             else
                             {
-                                sb.Append(str);
+                                sb.Append(rest);
                             }
                         }
                         else
@@ -817,8 +816,7 @@ namespace TpsViewSafeMove
                 //Check If BeginInvoke is required
                 if (InvokeRequired)
                 {
-                    MessageWrittenEventHandler messageEventDelegate = new MessageWrittenEventHandler(DRAVEVIOCtrlSystemFailMessageChanged);
-                    Invoke(messageEventDelegate, new object[] { sender, e });
+                    Invoke(new MessageWrittenEventHandler(DRAVEVIOCtrlSystemFailMessageChanged), new object[] { sender, e });
                 }
                 else
                 {
@@ -898,8 +896,7 @@ namespace TpsViewSafeMove
                 //Check If Invoke is required
                 if (InvokeRequired)
                 {
-                    EventHandler helper = new EventHandler(SafetyControllerStatusChanged);
-                    Invoke(helper, new object[] { sender, e });
+                    Invoke(new EventHandler(SafetyControllerStatusChanged), new object[] { sender, e });
                 }
                 else
                 {
@@ -924,8 +921,7 @@ namespace TpsViewSafeMove
                 //Check If Invoke is required
                 if (InvokeRequired)
                 {
-                    OperatingModeChangedEventHandler helper = new OperatingModeChangedEventHandler(_dravevioCtrl_CrtlOpModeChanged);
-                    Invoke(helper, new object[] { sender, e });
+                    Invoke(new OperatingModeChangedEventHandler(_dravevioCtrl_CrtlOpModeChanged), new object[] { sender, e });
                 }
                 else
                 {

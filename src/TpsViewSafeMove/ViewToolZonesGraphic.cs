@@ -518,7 +518,7 @@ namespace TpsViewSafeMove
           // DepthSmallStep toward zero: 1250 becomes 1200 and -1250 becomes -1200. The clamp runs
           // after the snap, so a limit that is not a multiple of 100, such as 1234, is kept as it
           // stands.
-          this._iDepthAxisValue = ((int)(value / ViewToolZonesGraphic.DepthSmallStep))*ViewToolZonesGraphic.DepthSmallStep;
+          this._iDepthAxisValue = (value / ViewToolZonesGraphic.DepthSmallStep)*ViewToolZonesGraphic.DepthSmallStep;
 
           // Min and max can be swapped, because SetDepthSlider stores them reversed for the XZR
           // and YZ planes. The clamp checks the order first so that it works in both directions.

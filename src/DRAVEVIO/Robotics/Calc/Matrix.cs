@@ -105,7 +105,7 @@ namespace DRAVEVIO.Robotics.Calc
         {
             get
             {
-                return (double)_value[row, col];
+                return _value[row, col];
             }
 
             set

@@ -745,7 +745,7 @@ namespace DRAVEVIO.Robotics.Helper
                         {
                             // create RAPID string object for write
                             RapidDomain.String dataRead = new RapidDomain.String(stringArray[i]);
-                            rd.WriteItem((IRapidData)dataRead, i + 1);
+                            rd.WriteItem(dataRead, i + 1);
                         }
                     }
                 }
@@ -1059,7 +1059,7 @@ namespace DRAVEVIO.Robotics.Helper
         internal string[] ReadRapidStringValues(params RapidVariablePath[] variablePath)
         {
             string[] retValue = new string[variablePath.Length];
-            RapidVariablePath currentFileName = RapidVariablePath.Empty;
+            RapidVariablePath currentPath = RapidVariablePath.Empty;
 
             CreateController();
             try
@@ -1067,7 +1067,7 @@ namespace DRAVEVIO.Robotics.Helper
                 for (int i = 0; i < variablePath.Length; i++)
                 {
                     // The path is remembered so the error message names the variable that failed.
-                    currentFileName = variablePath[i];
+                    currentPath = variablePath[i];
                     using (RapidData rd = GetRapidData(variablePath[i]))
                     {
                         // A missing variable yields an empty string for that slot instead of
@@ -1080,7 +1080,7 @@ namespace DRAVEVIO.Robotics.Helper
             }
             catch (Exception e)
             {
-                throw new Exception(String.Format(CultureInfo.InvariantCulture, GRM.GetString("TXT_ABBCTRL_VAR_READ_NOK"), currentFileName), e);
+                throw new Exception(String.Format(CultureInfo.InvariantCulture, GRM.GetString("TXT_ABBCTRL_VAR_READ_NOK"), currentPath), e);
             }
         }
 
@@ -1498,7 +1498,7 @@ namespace DRAVEVIO.Robotics.Helper
         public string[] GetSignalValues(params string[] signalNames)
         {
             string[] retValue = new string[signalNames.Length];
-            string currentFileName = "";
+            string currentSignalName = "";
 
             CreateController();
 
@@ -1506,7 +1506,7 @@ namespace DRAVEVIO.Robotics.Helper
             {
                 for (int i = 0; i < signalNames.Length; ++i)
                 {
-                    currentFileName = signalNames[i];
+                    currentSignalName = signalNames[i];
                     // A signal that is not found reads as "0". Values use the invariant culture,
                     // so the decimal separator is always '.'.
                     using (Signal s = _dravevioCtrl.IOSystem.GetSignal(signalNames[i]))
@@ -1519,7 +1519,7 @@ namespace DRAVEVIO.Robotics.Helper
             }
             catch (Exception e)
             {
-                throw new Exception(String.Format(CultureInfo.InvariantCulture, GRM.GetString("TXT_ABBCTRL_SIG_READ_NOK"), currentFileName), e);
+                throw new Exception(String.Format(CultureInfo.InvariantCulture, GRM.GetString("TXT_ABBCTRL_SIG_READ_NOK"), currentSignalName), e);
             }
         }
 
