@@ -337,16 +337,16 @@ namespace TpsViewSafeMove
 							{
 								try
 								{
-									string strVal = _dravevioCtrl.ReadParameter(new string[4] { "MOC", "SINGLE", s.SingleName, "use_joint" });
-									if (!string.IsNullOrEmpty(strVal))
+									string jointName = _dravevioCtrl.ReadParameter(new string[4] { "MOC", "SINGLE", s.SingleName, "use_joint" });
+									if (!string.IsNullOrEmpty(jointName))
 									{
-										string strVal2 = _dravevioCtrl.ReadParameter(new string[4] { "MOC", "JOINT", strVal, "logical_axis" });
-										if (!string.IsNullOrEmpty(strVal2))
+										string logicalAxis = _dravevioCtrl.ReadParameter(new string[4] { "MOC", "JOINT", jointName, "logical_axis" });
+										if (!string.IsNullOrEmpty(logicalAxis))
 										{
 											// int.Parse throws on a malformed value; the
 											// per-single catch below keeps the other singles
 											// going.
-											s.Joint.LogicalAxis = int.Parse(strVal2);
+											s.Joint.LogicalAxis = int.Parse(logicalAxis);
 										}
 									}
 
@@ -664,13 +664,13 @@ namespace TpsViewSafeMove
 				{
 					// Robot joints are 1-based here but use_joint_ parameters are 0-based: joint 1
 					// reads use_joint_0.
-					string s1 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ROBOT", this._safetyConfig.MechUnit.Robot.MechUnitName, string.Format("use_joint_{0}", calib.JointID - 1) });
-					if (!string.IsNullOrEmpty(s1))
+					string jointName = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ROBOT", this._safetyConfig.MechUnit.Robot.MechUnitName, string.Format("use_joint_{0}", calib.JointID - 1) });
+					if (!string.IsNullOrEmpty(jointName))
 					{
-						string s2 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "MOTOR_CALIB", s1, "cal_offset" });
-						if (!string.IsNullOrEmpty(s2))
+						string calOffset = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "MOTOR_CALIB", jointName, "cal_offset" });
+						if (!string.IsNullOrEmpty(calOffset))
 						{
-							calib.RobotCalibOffs = Convert.ToDouble(s2, CultureInfo.InvariantCulture);
+							calib.RobotCalibOffs = Convert.ToDouble(calOffset, CultureInfo.InvariantCulture);
 						}
 						// An entry with a joint but no cal_offset is still kept, with its offset
 						// unchanged.
@@ -688,30 +688,30 @@ namespace TpsViewSafeMove
 							// dropped.
 							if (s.Joint.JointID == calib.JointID)
 							{
-								string s1 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "SINGLE", s.SingleName, "use_joint" });
-								if (string.IsNullOrEmpty(s1))
+								string jointName = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "SINGLE", s.SingleName, "use_joint" });
+								if (string.IsNullOrEmpty(jointName))
 								{
 									break;
 								}
-								string s2 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "JOINT", s1, "use_drive_system" });
-								if (string.IsNullOrEmpty(s2))
+								string driveSystemName = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "JOINT", jointName, "use_drive_system" });
+								if (string.IsNullOrEmpty(driveSystemName))
 								{
 									break;
 								}
-								string s3 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "DRIVE_SYSTEM", s2, "use_motor" });
-								if (string.IsNullOrEmpty(s3))
+								string motorName = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "DRIVE_SYSTEM", driveSystemName, "use_motor" });
+								if (string.IsNullOrEmpty(motorName))
 								{
 									break;
 								}
-								string s4 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "MOTOR", s3, "use_motor_calib" });
-								if (string.IsNullOrEmpty(s4))
+								string motorCalibName = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "MOTOR", motorName, "use_motor_calib" });
+								if (string.IsNullOrEmpty(motorCalibName))
 								{
 									break;
 								}
-								string s5 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "MOTOR_CALIB", s4, "cal_offset" });
-								if (!string.IsNullOrEmpty(s5))
+								string calOffset = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "MOTOR_CALIB", motorCalibName, "cal_offset" });
+								if (!string.IsNullOrEmpty(calOffset))
 								{
-									calib.RobotCalibOffs = Convert.ToDouble(s5, CultureInfo.InvariantCulture);
+									calib.RobotCalibOffs = Convert.ToDouble(calOffset, CultureInfo.InvariantCulture);
 								}
 								return true;
 							}
@@ -728,10 +728,10 @@ namespace TpsViewSafeMove
 			return false;
 		}
 		
-		public void SaveAxisRangeData(string filename)
+		public void SaveAxisRangeData(string remoteFile)
 		{
-			// The caller's filename is only the controller target; the local temp name is fixed.
-			string fileName = Path.Combine(_dravevioCtrl.LocalFilePath, "AXISRANGE.TMP");
+			// remoteFile is only the controller target; the local temp name is fixed.
+			string localFile = Path.Combine(_dravevioCtrl.LocalFilePath, "AXISRANGE.TMP");
 
 			try
 			{
@@ -741,12 +741,12 @@ namespace TpsViewSafeMove
 				}
 
 				// A stale temp file from an earlier run is removed before writing.
-				if (File.Exists(fileName))
+				if (File.Exists(localFile))
 				{
-					File.Delete(fileName);
+					File.Delete(localFile);
 				}
 
-				using (XmlTextWriter xmlWriter = new XmlTextWriter(fileName, Encoding.Unicode))
+				using (XmlTextWriter xmlWriter = new XmlTextWriter(localFile, Encoding.Unicode))
 				{
 					xmlWriter.Formatting = Formatting.Indented;
 
@@ -828,7 +828,7 @@ namespace TpsViewSafeMove
 
 				// The file is written locally first, then copied; the finally block always deletes
 				// the temp copy.
-				_dravevioCtrl.CopyFileToController(fileName, filename);
+				_dravevioCtrl.CopyFileToController(localFile, remoteFile);
 			}
 			catch (Exception e)
 			{
@@ -836,9 +836,9 @@ namespace TpsViewSafeMove
 			}
 			finally
 			{
-				if (File.Exists(fileName))
+				if (File.Exists(localFile))
 				{
-					File.Delete(fileName);
+					File.Delete(localFile);
 				}
 			}
 		}
@@ -1205,11 +1205,11 @@ namespace TpsViewSafeMove
 					if (_safetyConfig.MechUnit.JointBoundary(i) == JointLimit.Empty)
 					{
 						// no values set, read controller limits
-						string s1 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ROBOT", this._safetyConfig.MechUnit.Robot.MechUnitName, string.Format("use_joint_{0}", i - 1) });
-						if (!string.IsNullOrEmpty(s1))
+						string jointName = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ROBOT", this._safetyConfig.MechUnit.Robot.MechUnitName, string.Format("use_joint_{0}", i - 1) });
+						if (!string.IsNullOrEmpty(jointName))
 						{
-							string upper = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ARM", s1, "upper_joint_bound" });
-							string lower = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ARM", s1, "lower_joint_bound" });
+							string upper = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ARM", jointName, "upper_joint_bound" });
+							string lower = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ARM", jointName, "lower_joint_bound" });
 							if (!string.IsNullOrEmpty(upper) && !string.IsNullOrEmpty(lower))
 							{
 								double u = Convert.ToDouble(upper, CultureInfo.InvariantCulture);
@@ -1230,14 +1230,14 @@ namespace TpsViewSafeMove
 						if (this._safetyConfig.MechUnit.JointBoundary(s.Joint.JointID) == JointLimit.Empty)
 						{
 							// no values set, read controller limits
-							string strVal = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "SINGLE", s.SingleName, "use_joint" });
-							if (!string.IsNullOrEmpty(strVal))
+							string jointName = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "SINGLE", s.SingleName, "use_joint" });
+							if (!string.IsNullOrEmpty(jointName))
 							{
-								string s2 = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "JOINT", strVal, "use_arm" });
-								if (!string.IsNullOrEmpty(s2))
+								string armName = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "JOINT", jointName, "use_arm" });
+								if (!string.IsNullOrEmpty(armName))
 								{
-									string upper = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ARM", s2, "upper_joint_bound" });
-									string lower = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ARM", s2, "lower_joint_bound" });
+									string upper = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ARM", armName, "upper_joint_bound" });
+									string lower = this._dravevioCtrl.ReadParameter(new string[4] { "MOC", "ARM", armName, "lower_joint_bound" });
 									if (!string.IsNullOrEmpty(upper) && !string.IsNullOrEmpty(lower))
 									{
 										double u = Convert.ToDouble(upper, CultureInfo.InvariantCulture);
@@ -1499,25 +1499,25 @@ namespace TpsViewSafeMove
 			{
 				try
 				{
-					string localFile = string.Format("{0}/internal/options/psc/psc_calib_{1}.xml",
+					string remoteFile = string.Format("{0}/internal/options/psc/psc_calib_{1}.xml",
 						_dravevioCtrl.SystemPath, _pscUnit.Id);
 					if (this.IsVirtual)
 					{
-						return localFile;
+						return remoteFile;
 					}
 					else
 					{
-						string remoteFile = string.Format("/temp/psc_calib_{0}.xml", _pscUnit.Id);
+						string localFile = string.Format("/temp/psc_calib_{0}.xml", _pscUnit.Id);
 						// An existing calibration copy in /temp is reused and not fetched again.
-						if (File.Exists(remoteFile))
+						if (File.Exists(localFile))
 						{
-							return remoteFile;
+							return localFile;
 						}
 
-						_dravevioCtrl.CopyFileFromController(localFile, remoteFile);
-						if (File.Exists(remoteFile))
+						_dravevioCtrl.CopyFileFromController(remoteFile, localFile);
+						if (File.Exists(localFile))
 						{
-							return remoteFile;
+							return localFile;
 						}
 					}
 				}
@@ -1537,26 +1537,26 @@ namespace TpsViewSafeMove
 			{
 				try
 				{
-					string localFile = string.Format("{0}/internal/options/psc/psc_user_{1}.sxml", 
+					string remoteFile = string.Format("{0}/internal/options/psc/psc_user_{1}.sxml", 
 						_dravevioCtrl.SystemPath, _pscUnit.Id);
 					if (IsVirtual)
 					{
-						return localFile;
+						return remoteFile;
 					}
 					else
 					{
-						string remoteFile = string.Format("/temp/psc_user_{0}.xml", _pscUnit.Id);
+						string localFile = string.Format("/temp/psc_user_{0}.xml", _pscUnit.Id);
 						// The configuration copy is always fetched fresh so an old copy is never
 						// read.
-						if (File.Exists(remoteFile))
+						if (File.Exists(localFile))
 						{
-							File.Delete(remoteFile);
+							File.Delete(localFile);
 						}
 
-						_dravevioCtrl.CopyFileFromController(localFile, remoteFile);
-						if (File.Exists(remoteFile))
+						_dravevioCtrl.CopyFileFromController(remoteFile, localFile);
+						if (File.Exists(localFile))
 						{
-							return remoteFile;
+							return localFile;
 						}
 					}
 				}

@@ -29,8 +29,8 @@ namespace TpsViewSafeMove
         private readonly int _iImageOffset;
 
 
-        public SignalListViewItem(string signalName, string info)
-            : this(signalName, info, string.Empty)
+        public SignalListViewItem(string signalName, string text)
+            : this(signalName, text, string.Empty)
         {
         }
 

@@ -220,12 +220,12 @@ namespace TpsViewSafeMove {
                 lsvJointRange.SuspendLayout();
 
                 // When both value sets are assigned, the monitoring set decides AllowInside.
-                bool _allowInside = false;
+                bool allowInside = false;
                 if (_marValueSet != null) {
-                    _allowInside = _marValueSet.AllowInside;
+                    allowInside = _marValueSet.AllowInside;
                 }
                 else if (_sarValueSet != null) {
-                    _allowInside = _sarValueSet.AllowInside;
+                    allowInside = _sarValueSet.AllowInside;
                 }
 
                 AdvJointRange ar;
@@ -246,7 +246,7 @@ namespace TpsViewSafeMove {
                         if (ar.Value > 8.999e+09) {
                             lvi.ImageIndex = -1;
                         }
-                        else if (ar.Invert ^ _allowInside) {
+                        else if (ar.Invert ^ allowInside) {
                             //jointrange
                             if (ar.Value < ar.LowerLimit || ar.Value > ar.UpperLimit) {
                                 lvi.ImageIndex = 0;
@@ -336,16 +336,16 @@ namespace TpsViewSafeMove {
                 // list view's.
                 base.OnMouseDown(e);
 
-                int columnWidth = 0;
+                int columnRight = 0;
                 ColumnHeader column;
                 for (int i = 0; i < lsvJointRange.Columns.Count; i++) {
                     column = lsvJointRange.Columns[i];
                     // Example: column 0 ends at 60 + 6 = 66 and column 1 at 66 + 82 = 148, so a
                     // tap at x = 100 selects column 1.
-                    columnWidth += column.Width + 6;    // column witdh and spacing between columns
+                    columnRight += column.Width + 6;    // column witdh and spacing between columns
                     // A tap beyond the last column counts as the last column. The call after the
                     // loop runs only when there are no columns.
-                    if (columnWidth > e.X || i == lsvJointRange.Columns.Count - 1) {
+                    if (columnRight > e.X || i == lsvJointRange.Columns.Count - 1) {
                         ShowColumnHelpText(i);
                         return;
                     }

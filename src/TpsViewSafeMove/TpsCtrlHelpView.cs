@@ -125,15 +125,15 @@ namespace  TpsViewSafeMove
             {
                  // A failure for one entry is handled here and only that entry is skipped; the
                  // remaining items are still added.
-                 DRAVEVIO.Robotics.Tps.Windows.Forms.ListViewItem lightCtrlItem = new DRAVEVIO.Robotics.Tps.Windows.Forms.ListViewItem(abbreviation);
-                 lightCtrlItem.SubItems.Add(description);
+                 DRAVEVIO.Robotics.Tps.Windows.Forms.ListViewItem helpItem = new DRAVEVIO.Robotics.Tps.Windows.Forms.ListViewItem(abbreviation);
+                 helpItem.SubItems.Add(description);
                  // Each abbreviation doubles as part of its resource key, e.g. "CBC" looks up
                  // "TXT_HELPVIEW_CBC"; a new entry needs a matching resource string.
-                 string help = String.Format("TXT_HELPVIEW_{0}", abbreviation);
+                 string resourceKey = String.Format("TXT_HELPVIEW_{0}", abbreviation);
                  // The localized explanation travels in Tag, and the selection handler treats a
                  // null Tag as having nothing to show.
-                 lightCtrlItem.Tag = DRAVEVIO.Robotics.Helper.GRM.GetString(help);
-                 this.lsvHelp.Items.Add(lightCtrlItem);
+                 helpItem.Tag = DRAVEVIO.Robotics.Helper.GRM.GetString(resourceKey);
+                 this.lsvHelp.Items.Add(helpItem);
             }
             catch (System.Exception ex)
             {

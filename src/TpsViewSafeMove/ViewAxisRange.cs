@@ -542,8 +542,7 @@ namespace TpsViewSafeMove
 				// We are not in the same thread as GUI, use invoke to update values
 				if (this.InvokeRequired)
 				{
-					StateChangedEventHandler c = new StateChangedEventHandler(Controller_CrtlStateChanged);
-					this.Invoke(c, new object[] { sender, e });
+					this.Invoke(new StateChangedEventHandler(Controller_CrtlStateChanged), new object[] { sender, e });
 					return;
 				}
 
@@ -566,8 +565,7 @@ namespace TpsViewSafeMove
 				// We are not in the same thread as GUI, use invoke to update values
 				if (this.InvokeRequired)
 				{
-					SignalChangedEventHandler c = new SignalChangedEventHandler(Signal_Changed);
-					this.Invoke(c, new object[] { sender, e });
+					this.Invoke(new SignalChangedEventHandler(Signal_Changed), new object[] { sender, e });
 					return; 
 				}
 

@@ -208,8 +208,7 @@ public class ViewToolZoneData: TpsForm, ITpsViewActivation
       // ShowActiveTool changes controls.
       if (InvokeRequired)
       {
-        EventHandler getZones = new EventHandler(_safetyCtrl_ToolActivationChanged);
-        this.Invoke(getZones, sender, e);
+        this.Invoke(new EventHandler(_safetyCtrl_ToolActivationChanged), sender, e);
         return;
       }
       ShowActiveTool();
@@ -231,8 +230,7 @@ public class ViewToolZoneData: TpsForm, ITpsViewActivation
       {
         if (InvokeRequired)
         {
-          EventHandler call_method = new EventHandler(_drawToolZones_SafetyStatusChanged);
-          this.Invoke(call_method, sender, e);
+          this.Invoke(new EventHandler(_drawToolZones_SafetyStatusChanged), sender, e);
           return;
         }
         this.UpdateZoneStatus();

@@ -35,17 +35,17 @@ namespace DRAVEVIO.Robotics.Drawing2D
                 // Joint 7 supplies the travel limits. Each end is pushed out by the robot base
                 // radius so the outline covers the whole base at either end of travel.
                 JointLimit limits = ctrl.Config.MechUnit.JointBoundary(7);
-                double limitNeg = Math.Abs(limits.UpperBound + ctrl.Dimension.RobotBaseRadius);
-                double limitPos = Math.Abs(limits.LowerBound - ctrl.Dimension.RobotBaseRadius);
+                double upperReach = Math.Abs(limits.UpperBound + ctrl.Dimension.RobotBaseRadius);
+                double lowerReach = Math.Abs(limits.LowerBound - ctrl.Dimension.RobotBaseRadius);
                 _vtxWorldPoints = new List<Vector>(4);
                 #region Points
                 // Rectangle in the track base frame: X spans the travel, and Y spans half the
                 // track width on each side of the centreline.
                 Vector[] points = new Vector[]{
-                                        new Vector(-limitPos ,                    -ctrl.Dimension.TrackWidth / 2, 0),
-                                        new Vector(+limitNeg ,                    -ctrl.Dimension.TrackWidth / 2, 0),
-                                        new Vector(+limitNeg ,                    +ctrl.Dimension.TrackWidth / 2, 0),
-                                        new Vector(-limitPos ,                    +ctrl.Dimension.TrackWidth / 2, 0)
+                                        new Vector(-lowerReach ,                    -ctrl.Dimension.TrackWidth / 2, 0),
+                                        new Vector(+upperReach ,                    -ctrl.Dimension.TrackWidth / 2, 0),
+                                        new Vector(+upperReach ,                    +ctrl.Dimension.TrackWidth / 2, 0),
+                                        new Vector(-lowerReach ,                    +ctrl.Dimension.TrackWidth / 2, 0)
                                     };
                 #endregion
                 // The polygon is extruded downward by the track height, so in side views the track
@@ -55,8 +55,8 @@ namespace DRAVEVIO.Robotics.Drawing2D
                 _vtxMidLines = new Vector[6];
                 // The centrelines extend 100 units past each edge of the outline. In the XY plane,
                 // indices 0 and 1 run along the track and 2 and 3 run across it.
-                _pntMidLines[0] = new Vector(-limitPos - 100, 0, 0);
-                _pntMidLines[1] = new Vector(limitNeg + 100, 0, 0);
+                _pntMidLines[0] = new Vector(-lowerReach - 100, 0, 0);
+                _pntMidLines[1] = new Vector(upperReach + 100, 0, 0);
                 _pntMidLines[2] = new Vector(0, -ctrl.Dimension.TrackWidth / 2 - 100, 0);
                 _pntMidLines[3] = new Vector(0, +ctrl.Dimension.TrackWidth / 2 + 100, 0);
                 // The vertical centreline runs from 0.2 times the track height above the base to

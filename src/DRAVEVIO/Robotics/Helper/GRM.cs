@@ -155,14 +155,14 @@ namespace DRAVEVIO.Robotics.Helper
         {
 
             // Works on a copy so the caller's image is left unchanged.
-            Bitmap notGrayBitmap = new Bitmap(bitmap);
+            Bitmap grayBitmap = new Bitmap(bitmap);
             // Locking as 32 bits per pixel makes every pixel exactly four bytes, so each step of 4
             // lands on the start of a pixel and no row padding is left over.
-            BitmapData bmpData = notGrayBitmap.LockBits(new Rectangle(0, 0, notGrayBitmap.Width,
-             notGrayBitmap.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppRgb);
+            BitmapData bmpData = grayBitmap.LockBits(new Rectangle(0, 0, grayBitmap.Width,
+             grayBitmap.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppRgb);
 
             IntPtr ptr = bmpData.Scan0;
-            int bytes = bmpData.Stride * notGrayBitmap.Height;
+            int bytes = bmpData.Stride * grayBitmap.Height;
             byte[] rgbValues = new byte[bytes];
             Marshal.Copy(ptr, rgbValues, 0, bytes);
 
@@ -186,9 +186,9 @@ namespace DRAVEVIO.Robotics.Helper
             Marshal.Copy(rgbValues, 0, ptr, bytes);
             // Unlocking writes the changed bytes back into the bitmap; the returned image is not
             // usable until this has run.
-            notGrayBitmap.UnlockBits(bmpData);
+            grayBitmap.UnlockBits(bmpData);
 
-            return notGrayBitmap;
+            return grayBitmap;
         }
 
         /// <summary>
