@@ -1819,7 +1819,7 @@ namespace TpsViewSafeMove
                 // stays in the blocked state set by the constructor.
                 if (_safetyCtrl != null && _safetyCtrl.Config != null)
                 {
-                    if (_safetyCtrl != null && _safetyCtrl.Controller != null && _safetyCtrl.Config.SyncCheck != null)
+                    if (_safetyCtrl.Controller != null && _safetyCtrl.Config.SyncCheck != null)
                     {
                         _safetyCtrl.Controller.CtrlOpModeChanged += _safetyCtrl_CrtlOpModeChanged;
                         _safetyCtrl.Controller.CtrlStateChanged += _safetyCtrl_CrtlStateChanged;
@@ -1884,7 +1884,7 @@ namespace TpsViewSafeMove
                 StopUpdateTimer();
                 if (_safetyCtrl != null && _safetyCtrl.Config != null)
                 {
-                    if (_safetyCtrl != null && _safetyCtrl.Controller != null && _safetyCtrl.Config.SyncCheck != null)
+                    if (_safetyCtrl.Controller != null && _safetyCtrl.Config.SyncCheck != null)
                     {
                         _safetyCtrl.Controller.CtrlOpModeChanged -= _safetyCtrl_CrtlOpModeChanged;
                         _safetyCtrl.Controller.CtrlStateChanged -= _safetyCtrl_CrtlStateChanged;
