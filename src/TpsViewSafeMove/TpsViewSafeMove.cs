@@ -1047,59 +1047,52 @@ namespace TpsViewSafeMove
         /// <returns></returns>
         private bool IsSafetyMsg(EventLogMessage msg)
         {
-            try
+            int msgNo = msg.Number;
+
+            switch (msg.CategoryId)
             {
-                int msgNo = msg.Number;
+                case 1:
+                    if (msgNo == 270
+                        || msgNo == 271
+                        || msgNo == 400)
+                    {
+                        return true;
+                    }
+                    break;
 
-                switch (msg.CategoryId)
-                {
-                    case 1:
-                        if (msgNo == 270
-                            || msgNo == 271
-                            || msgNo == 400)
-                        {
-                            return true;
-                        }
-                        break;
+                case 2:
+                    // Category 2 numbers: 200, 262 to 268 and 450 to 494, all inclusive.
+                    if (msgNo == 200
+                        || (msgNo >= 262
+                            && msgNo <= 268)
+                        || (msgNo >= 450
+                            && msgNo <= 494))
+                    {
+                        return true;
+                    }
+                    break;
 
-                    case 2:
-                        // Category 2 numbers: 200, 262 to 268 and 450 to 494, all inclusive.
-                        if (msgNo == 200
-                            || (msgNo >= 262
-                                && msgNo <= 268)
-                            || (msgNo >= 450
-                                && msgNo <= 494))
-                        {
-                            return true;
-                        }
-                        break;
+                case 3:
+                    if (msgNo == 7232
+                        || msgNo == 7233)
+                    {
+                        return true;
+                    }
+                    break;
 
-                    case 3:
-                        if (msgNo == 7232
-                            || msgNo == 7233)
-                        {
-                            return true;
-                        }
-                        break;
+                case 5:
+                    if (msgNo == 365
+                        || msgNo == 428)
+                    {
+                        return true;
+                    }
+                    break;
 
-                    case 5:
-                        if (msgNo == 365
-                            || msgNo == 428)
-                        {
-                            return true;
-                        }
-                        break;
-
-                    default:
-                        break;
-                }
-
-                return false;
+                default:
+                    break;
             }
-            finally
-            {
-                msg.Dispose();
-            }
+
+            return false;
         }
 
         /// <summary>
