@@ -315,6 +315,11 @@ namespace TpsViewSafeMove
     {
       try
       {
+        if(this.InvokeRequired)
+        {
+          this.Invoke(new EventHandler<StateChangedEventArgs>(this.Controller_CrtlStateChanged), new []{ sender, e });
+          return;
+        }
         this._ctrlstate = e.NewState;
         this.StartUpdateTimer();
       }
@@ -328,6 +333,11 @@ namespace TpsViewSafeMove
     {
       try
       {
+        if(this.InvokeRequired)
+        {
+          this.Invoke(new ExecutionStateChangedEventHandler(this.RobotTask_ExecutionStateChanged), new []{ sender, e });
+          return;
+        }
         if(e.ExecutionState == ExecutionState.Stopped)
         {
           this.StopUpdateTimer();
@@ -344,6 +354,11 @@ namespace TpsViewSafeMove
     {
       try
       {
+        if(this.InvokeRequired)
+        {
+          this.Invoke(new EventHandler<OperatingModeChangedEventArgs>(this.Controller_CrtlOpModeChanged), new []{ sender, e });
+          return;
+        }
         this.AutoUpdate = false;
       }
       catch (Exception exc)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Controllers.EventLogDomain;
 using DRAVEVIO.Robotics.Drawing2D;
@@ -113,6 +114,36 @@ namespace TpsViewSafeMove.Tests
                     (area.Min.X + area.Max.X) / 2, (area.Min.Y + area.Max.Y) / 2, 0));
                 Assert.InRange(centre.X, Transform.ScreenSize.Width / 2 - 1, Transform.ScreenSize.Width / 2 + 1);
                 Assert.InRange(centre.Y, Transform.ScreenSize.Height / 2 - 1, Transform.ScreenSize.Height / 2 + 1);
+            }
+        }
+
+        [Fact]
+        public void MotorsOnRaisedOnTheControllerThreadStartsTheRefreshAgain()
+        {
+            bool checkThreads = System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls;
+            try
+            {
+                // Controls refuse access from a thread other than their own.
+                System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
+                using (StartedView started = new StartedView())
+                {
+                    ViewToolZonesGraphic view = OpenZones(started, "btnSTZ_Click");
+                    using (Controller ctrl = new Controller())
+                    {
+                        ctrl.SetState(ControllerState.MotorsOff);
+                        Assert.Null(StartedView.Field<Timer>(view, "_timUpdateGraphic"));
+                        Thread raise = new Thread(() => ctrl.SetState(ControllerState.MotorsOn));
+                        raise.Start();
+                        while (raise.IsAlive)
+                            StartedView.Pump();
+                    }
+                    Assert.NotNull(StartedView.Field<Timer>(view, "_timUpdateGraphic"));
+                    Assert.Equal(1, StartedView.Field<Button>(view, "btnUpdate").SelectedStateIndex);
+                }
+            }
+            finally
+            {
+                System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = checkThreads;
             }
         }
 
