@@ -2412,6 +2412,7 @@ namespace DRAVEVIO.Robotics.Helper
                 {
                     throw;
                 }
+                _dravevioCtrl.Rapid.ResetProgramPointer();
             }
             finally
             {
